@@ -1,0 +1,8 @@
+namespace ElteDor.Infrastructure.CSharpProductFeatures
+{
+    enum AttType
+    {
+        time =0,
+        date
+    }
+}

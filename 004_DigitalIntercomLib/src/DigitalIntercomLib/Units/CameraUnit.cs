@@ -1,0 +1,25 @@
+using System;
+using Pelledor.BoardsManager;
+
+namespace DigitalIntercomLib.Units
+{
+    /// <summary>
+    /// A camera-only unit; it differs from the base only in the RTSP stream name "video".
+    /// </summary>
+    public class CameraUnit : DigitalIntercomUnit
+    {
+        public CameraUnit(RemotableIPBoard board) : base(board)
+        {
+            rtspStreamName = "video";
+        }
+        public CameraUnit() : base("CAM")
+        {
+            rtspStreamName = "video";
+        }
+
+        public CameraUnit(String ip) : base(ip, "CAM")
+        {
+            rtspStreamName = "video";
+        }
+    }
+}
