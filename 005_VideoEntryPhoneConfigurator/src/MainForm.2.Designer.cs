@@ -5,12 +5,9 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using DigitalIntercomLib;
-using DigitalIntercomLib.Exceptions;
 using DigitalIntercomLib.Units;
-using DigitalIntercomLib.Updating;
 using Pelledor.CSharpCommon;
 using VideoEntryPhoneConfigurator;
-using VideoEntryPhoneConfigurator.Common;
 
 
 

@@ -258,7 +258,7 @@ namespace VideoEntryPhoneConfigurator {
             }
             // In address-book mode no fixed button exists, so -1 is passed. Otherwise the row text
             // is the 1-based button number, so "5" becomes index 4.
-            int idx = currentFDU.ConnectedUnits == FrontDoorUnitConnectedUnits.AddressBook ? -1 :int.Parse(i.Text) - 1;
+            int idx = currentFDU.ConnectedUnits == FduUnits_E.AddressBook ? -1 :int.Parse(i.Text) - 1;
             if ((t == typeof(Apartment) && currentFDU.isButtonAvailable((ICallableUnitsContainer)draggedNode.Tag, idx)) ||
                 (t == typeof(Floor) && currentFDU.isButtonAvailable((Floor)draggedNode.Tag, idx)) ||
                 (t == typeof(Building) && currentFDU.isButtonAvailable((Building)draggedNode.Tag, idx)) ||
@@ -306,7 +306,7 @@ namespace VideoEntryPhoneConfigurator {
             // The Tag set here is replaced almost at once, because the list is rebuilt from the
             // FDU after the assignment.
             i.Tag = draggedNode.Tag;
-            int idx = currentFDU.ConnectedUnits == FrontDoorUnitConnectedUnits.AddressBook ? -1 : int.Parse(i.Text) - 1;
+            int idx = currentFDU.ConnectedUnits == FduUnits_E.AddressBook ? -1 : int.Parse(i.Text) - 1;
             currentFDU.assignButtons(idx, draggedNode.Tag);
             updateFduButtonsListView();
         }
@@ -364,18 +364,18 @@ namespace VideoEntryPhoneConfigurator {
             fduButtonsListView.Visible = true;
 
             //update the texts with the right information, and the controls to the relevant one
-            if (currentFDU.ConnectedUnits == FrontDoorUnitConnectedUnits.AddressBook) {
+            if (currentFDU.ConnectedUnits == FduUnits_E.AddressBook) {
                 fduUnitsLabel.Text = lm["AddressBook"];
                 fduButtonsListView.Visible = true;
             } else {
                 fduButtonsListView.Visible = true;
                 string unitsStr = "";
                 // ConnectedUnits is read as bit flags. Bits 0-7 each name a connected unit number,
-                // and EnableInternalCalls adds "Internal". E.g. a value of 5 (bits 0 and 2) gives
+                // and InternalButtons adds "Internal". E.g. a value of 5 (bits 0 and 2) gives
                 // "0,2".
                 int units = (int)currentFDU.ConnectedUnits;
                 if (units != 0) {
-                    if ((units & (int)FrontDoorUnitConnectedUnits.EnableInternalCalls) != 0)
+                    if ((units & (int)FduUnits_E.InternalButtons) != 0)
                         unitsStr += lm["Internal"] + ",";
                     for (int i = 0; i < 8; i++) {
                         if ((units & (1 << i)) != 0)
@@ -439,7 +439,7 @@ namespace VideoEntryPhoneConfigurator {
                 lvi.SubItems.Add(fdu.Mac);
                 // Buttons are shown 1-based. An address-book FDU has no fixed button for an
                 // apartment, so it shows "*".
-                if (fdu.ConnectedUnits != FrontDoorUnitConnectedUnits.AddressBook)
+                if (fdu.ConnectedUnits != FduUnits_E.AddressBook)
                     lvi.SubItems.Add((fdu.GetApartmentButton(currentApartment) + 1).ToString());
                 else
                     lvi.SubItems.Add("*");
@@ -477,7 +477,7 @@ namespace VideoEntryPhoneConfigurator {
             if (currentFDU == null) return;
             fduButtonsListView.Items.Clear();
             ListViewItem lvi;
-            if (currentFDU.ConnectedUnits != FrontDoorUnitConnectedUnits.AddressBook) {
+            if (currentFDU.ConnectedUnits != FduUnits_E.AddressBook) {
                 for (int i = 0; i < currentFDU.ButtonsCount; i++) {
                     lvi = fduButtonsListView.Items.Add((currentFDU.getButtonByIdx(i) + 1).ToString());
                     Apartment apt = currentFDU.getContainerByIdx(i) as Apartment;

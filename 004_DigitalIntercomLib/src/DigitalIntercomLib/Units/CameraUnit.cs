@@ -12,12 +12,12 @@ namespace DigitalIntercomLib.Units
         {
             rtspStreamName = "video";
         }
-        public CameraUnit() : base("CAM")
+        public CameraUnit() : base("CU")
         {
             rtspStreamName = "video";
         }
 
-        public CameraUnit(String ip) : base(ip, "CAM")
+        public CameraUnit(String ip) : base(ip, "CU")
         {
             rtspStreamName = "video";
         }

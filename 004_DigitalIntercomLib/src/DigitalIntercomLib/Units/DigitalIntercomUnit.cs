@@ -8,7 +8,6 @@ namespace DigitalIntercomLib.Units
     using System.Globalization;
     using System.Threading;
 
-    public delegate void UnitFirmwareUpdateStatus(DigitalIntercomUnit unit, string status);
 
     /// <summary>
     /// Base class for a unit that works with the XML protocol.

@@ -6,7 +6,6 @@ using System.Net.Sockets;
 using Pelledor.CSharpCommon;
 namespace DigitalIntercomLib.Units
 {
-    public delegate void OnUnitDisconnected(String ip);
     /// <summary>
     /// Process-wide TCP messenger for intercom units; the instance is rebuilt lazily after
     /// DestroyInstance.

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
-using Pelledor.DigitalIntercomLib;
 using System.Dynamic;
 using System.Threading;
 

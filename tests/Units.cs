@@ -1,0 +1,25 @@
+using System.Xml;
+using DigitalIntercomLib.Units;
+
+namespace Tests
+{
+    /// <summary>
+    /// Units as a saved project holds them: made from an element with their MAC and IP.
+    /// </summary>
+    static class Units
+    {
+        public static T Read<T>(string xml) where T : DigitalIntercomUnit, new()
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml(xml);
+            T unit = new T();
+            unit.ReadFromXMLNode(doc.DocumentElement);
+            return unit;
+        }
+
+        public static T Make<T>(string mac, string ip) where T : DigitalIntercomUnit, new()
+        {
+            return Read<T>(string.Format("<{0} Mac=\"{1}\" IP=\"{2}\"/>", typeof(T).Name, mac, ip));
+        }
+    }
+}
