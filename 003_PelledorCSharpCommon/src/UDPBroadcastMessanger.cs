@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Linq;
 using System.Text;
 using System.Net;
@@ -27,6 +28,12 @@ namespace Pelledor.CSharpCommon
                 Parser = parser;
             }
         }
+
+        /// <summary>
+        /// Where a message without an address goes: the BroadcastAddress application setting, or
+        /// the broadcast address when it is not set.
+        /// </summary>
+        private static readonly IPAddress broadcastAddress = IPAddress.Parse(ConfigurationManager.AppSettings["BroadcastAddress"] ?? IPAddress.Broadcast.ToString());
 
         private UdpClient udpClient;
 
@@ -174,7 +181,7 @@ namespace Pelledor.CSharpCommon
                 IPEndPoint remoteendpoint;
                 if (ip == null)
                 {
-                    remoteendpoint = new IPEndPoint(IPAddress.Broadcast, port);
+                    remoteendpoint = new IPEndPoint(broadcastAddress, port);
                     sock.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, 1);
                 }
                 else

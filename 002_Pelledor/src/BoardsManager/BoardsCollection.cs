@@ -1,7 +1,5 @@
 using System;
-using System.Configuration;
 using System.Linq;
-using System.Net;
 using System.Text;
 using System.Threading;
 using Pelledor.CSharpCommon;
@@ -9,9 +7,9 @@ using Pelledor.CSharpCommon;
 namespace Pelledor.BoardsManager
 {
     /// <summary>
-    /// Finds the boards on the network. Requests go to UDP port 1460 of the search address, which
-    /// the BoardsSearchAddress application setting gives (broadcast when it is not set), and each
-    /// board's IMAV reply, received on UDP port 5001, raises BoardFound while a search runs.
+    /// Finds the boards on the network. Requests are broadcast to UDP port 1460 (to the address of
+    /// the BroadcastAddress setting, see UDPBroadcastMessanger), and each board's IMAV reply,
+    /// received on UDP port 5001, raises BoardFound while a search runs.
     /// </summary>
     public class BoardsCollection : Singleton<BoardsCollection>, IUdpBroadcastMessageParser, IDisposable
     {
@@ -29,7 +27,6 @@ namespace Pelledor.BoardsManager
         private const int ACKNOWLEDGE_TRIES = 5;
 
         private readonly UDPBroadcastMessanger messanger = new UDPBroadcastMessanger();
-        private readonly string searchAddress;
         private volatile bool searching;
         private BoardBroadcastSettings awaitedSetting;
         private readonly AutoResetEvent settingAcknowledged = new AutoResetEvent(false);
@@ -38,7 +35,6 @@ namespace Pelledor.BoardsManager
 
         private BoardsCollection()
         {
-            searchAddress = ConfigurationManager.AppSettings["BoardsSearchAddress"] ?? IPAddress.Broadcast.ToString();
             messanger.StartListen(REPLY_PORT, this);
         }
 
@@ -70,7 +66,7 @@ namespace Pelledor.BoardsManager
         {
             searching = true;
             foreach (string request in requests)
-                messanger.sendMessage(BOARD_PORT, request, searchAddress);
+                messanger.sendMessage(BOARD_PORT, request);
 
             progress.Max = SEARCH_STEPS;
             for (int step = 1; step <= SEARCH_STEPS && searching; step++)
@@ -112,10 +108,10 @@ namespace Pelledor.BoardsManager
             settingAcknowledged.Reset();
             try
             {
-                messanger.sendMessage(BOARD_PORT, packet, searchAddress);
+                messanger.sendMessage(BOARD_PORT, packet);
                 for (int i = 0; i < ACKNOWLEDGE_TRIES; i++)
                 {
-                    messanger.sendMessage(BOARD_PORT, "FIND-M-" + mac, searchAddress);
+                    messanger.sendMessage(BOARD_PORT, "FIND-M-" + mac);
                     if (settingAcknowledged.WaitOne(1000))
                         return true;
                 }
