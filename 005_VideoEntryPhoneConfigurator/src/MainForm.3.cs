@@ -221,8 +221,8 @@ namespace VideoEntryPhoneConfigurator
 
         private void searchBoardsChoiceComboBox_Click(object sender, EventArgs e)
         {
-            // While entry 1 is selected, clicking the box clears its text for typing.
-            if(searchBoardsChoiceComboBoxIndex == 1) searchBoardsChoiceComboBox.Text = "";
+            // While entry 2 (search by MAC) is selected, clicking the box clears its text for typing.
+            if(searchBoardsChoiceComboBoxIndex == 2) searchBoardsChoiceComboBox.Text = "";
         }
         private void searchBoardsChoiceComboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
