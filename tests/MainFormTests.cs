@@ -1,8 +1,10 @@
 using System;
+using System.Configuration;
 using System.Drawing;
 using System.Windows.Forms;
 using DigitalIntercomLib;
 using DigitalIntercomLib.Units;
+using Pelledor.CSharpCommon;
 using VideoEntryPhoneConfigurator;
 using Xunit;
 
@@ -201,6 +203,31 @@ namespace Tests
                 Assert.Equal(DragDropEffects.None, toRelays.Effect);
                 Assert.Same(cameraNode.Tag, ((Apartment)apartmentNode.Tag).UnitAtIndex(typeof(CameraUnit), 0));
                 Assert.Equal("02:00:00:00:04:01", cameras.Items[0].SubItems[1].Text);
+            });
+        }
+    
+        [Fact]
+        public void LanguageMenuSwitchesTheStringsAndSavesTheChoice()
+        {
+            Window.Run(f =>
+            {
+                LanguageManager lm = Singleton<LanguageManager>.Instance;
+                ApplicationSettingsBase settings = (ApplicationSettingsBase)typeof(MainForm).Assembly
+                    .GetType("VideoEntryPhoneConfigurator.Properties.Settings").GetProperty("Default").GetValue(null);
+                try
+                {
+                    f.Call("langugeMenuItem_Clicked", f.Get<ToolStripMenuItem>("italianToolStripMenuItem"), EventArgs.Empty);
+                    settings.Reload();
+
+                    Assert.Equal("Piano", lm["Floor"]);
+                    Assert.Equal(Language.Italian, settings["Language"]);
+                    Assert.True(f.Get<ToolStripMenuItem>("italianToolStripMenuItem").Checked);
+                }
+                finally
+                {
+                    f.Call("langugeMenuItem_Clicked", f.Get<ToolStripMenuItem>("englishToolStripMenuItem"), EventArgs.Empty);
+                }
+                Assert.Equal("Floor", lm["Floor"]);
             });
         }
     }
