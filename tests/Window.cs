@@ -2,6 +2,7 @@ using System;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using DigitalIntercomLib.Units;
 using VideoEntryPhoneConfigurator;
 
 namespace Tests
@@ -14,6 +15,8 @@ namespace Tests
     {
         static readonly Lazy<MainForm> form = new Lazy<MainForm>(() =>
         {
+            // The window starts the units' listener itself, as at a program start.
+            DigitalIntercomUnitsCollection.DestroyInstance();
             Thread ui = new Thread(() => typeof(MainForm).Assembly.EntryPoint.Invoke(null, null)) { IsBackground = true };
             ui.SetApartmentState(ApartmentState.STA);
             ui.Start();
