@@ -222,6 +222,7 @@ namespace Tests
                     Assert.Equal("Piano", lm["Floor"]);
                     Assert.Equal(Language.Italian, settings["Language"]);
                     Assert.True(f.Get<ToolStripMenuItem>("italianToolStripMenuItem").Checked);
+                    Assert.Equal("&Impostazioni", f.Get<ToolStripMenuItem>("settinToolStripMenuItem").Text);
                 }
                 finally
                 {
