@@ -355,7 +355,7 @@ namespace Pelledor.CSharpCommon
             adapter.InsertCommand = da.GetInsertCommand();
 
         }
-        public int ExeInsertCommand(string commandText, params object[] parameters)
+        public virtual int ExeInsertCommand(string commandText, params object[] parameters)
         {
             try
             {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.Data.SQLite;
+using System.IO;
 using System.Linq;
 
 namespace Pelledor.CSharpCommon
@@ -12,6 +13,12 @@ namespace Pelledor.CSharpCommon
         private const string CONNECTION_STRING = "Data Source={0};Version={1};";
         private const string CONNECTION_STRING_WITH_PASS = "Data Source={0};Version={1};Password={2};";
         private const string GET_TABLE_SIZE_QUERY_FORMAT = "SELECT COUNT(*) FROM '{0}'";
+        private const string INSERT_ROW_FORMAT = "INSERT INTO '{0}' VALUES ({1})";
+        /// <summary>
+        /// The file BulkInsert(string) reads, as SqlServerDB's BULK INSERT does: one row a line,
+        /// fields split by commas.
+        /// </summary>
+        private const string BULK_INSERT_FILE = "DayPurchaseCount";
 
         public SQLiteDB(string source, string version, string password) : this(string.Format(CONNECTION_STRING_WITH_PASS, source, version, password))
         { }
@@ -66,6 +73,47 @@ namespace Pelledor.CSharpCommon
             return column_names.ToArray();
         }
 
+        public override void BulkInsert(string tablename)
+        {
+            InsertRows(tablename, File.ReadAllLines(BULK_INSERT_FILE).Where(line => line.Length > 0).Select(line => line.Split(',')));
+        }
+        public override void BulkInsert(string tablename, DataTable table)
+        {
+            InsertRows(tablename, table.Rows.Cast<DataRow>().Select(row => row.ItemArray));
+        }
+        public override void BulkInsert(string tablename, DataRow[] table)
+        {
+            InsertRows(tablename, table.Select(row => row.ItemArray));
+        }
+
+        /// <summary>
+        /// Inserts each row's values, by column order, as parameters of one INSERT, all in one
+        /// transaction; a failing row rolls back every row.
+        /// </summary>
+        private void InsertRows(string tablename, IEnumerable<object[]> rows)
+        {
+            using (DbTransaction transaction = BeginTransaction())
+            {
+                foreach (object[] values in rows)
+                {
+                    DbCommand command = dbProviderFactory.CreateCommand();
+                    command.Connection = cn;
+                    command.Transaction = transaction;
+                    command.CommandText = string.Format(INSERT_ROW_FORMAT, EscapeName(tablename),
+                        string.Join(",", values.Select((value, i) => "@param" + i)));
+                    for (int i = 0; i < values.Length; i++)
+                    {
+                        DbParameter parameter = createParameter();
+                        parameter.ParameterName = "@param" + i;
+                        parameter.Value = values[i];
+                        command.Parameters.Add(parameter);
+                    }
+                    command.ExecuteNonQuery();
+                }
+                EndTransaction(transaction);
+            }
+        }
+
         #region COMMANDS
         public bool DoesTableExist(string tableName)
         {
@@ -75,7 +123,7 @@ namespace Pelledor.CSharpCommon
 
 
         }
-        public int ExeInsertCommand(string commandText, params object[] parameters)
+        public override int ExeInsertCommand(string commandText, params object[] parameters)
         {
             DbDataAdapter dataAdapter = dbProviderFactory.CreateDataAdapter();
 
@@ -91,7 +139,9 @@ namespace Pelledor.CSharpCommon
             command.Connection = cn;
             // A timeout of 0 waits without limit.
             command.CommandTimeout = 0;
-            command.CommandText = commandText;
+            // SQLite has no @@identity, which the base appends: last_insert_rowid() gives the new
+            // row's id instead.
+            command.CommandText = commandText + "; select last_insert_rowid()";
             command.CommandType = CommandType.Text;
             dataAdapter.InsertCommand = command;
 

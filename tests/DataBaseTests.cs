@@ -1,0 +1,86 @@
+using System;
+using System.Data;
+using System.IO;
+using Pelledor.CSharpCommon;
+using Pelledor.CSharpCommon.Loggers;
+using Xunit;
+
+namespace Tests
+{
+    public class DataBaseTests
+    {
+        static SQLiteDB Open(string tables)
+        {
+            SQLiteDB db = new SQLiteDB(Path.GetTempFileName(), "3");
+            db.ExecCommand(tables);
+            return db;
+        }
+
+        [Fact]
+        public void SQLiteDatabaseStoresAndReturnsRows()
+        {
+            using (SQLiteDB sqlite = Open("CREATE TABLE Config (ID INTEGER PRIMARY KEY, Name TEXT)"))
+            {
+                // Through the base class, as the database feature holds it.
+                DataBase db = sqlite;
+                Assert.Equal(1, db.ExeInsertCommand("INSERT INTO Config (Name) VALUES (@param0)", DbType.String, "first"));
+                Assert.Equal(2, db.ExeInsertCommand("INSERT INTO Config (Name) VALUES (@param0)", DbType.String, "second"));
+
+                DataTable rows = db.FetchTable("SELECT ID FROM Config WHERE Name = @param0", DbType.String, "second");
+                Assert.Equal(2L, rows.Rows[0]["ID"]);
+                Assert.Equal(2, db.GetTableRowsCount("Config"));
+            }
+        }
+
+        [Fact]
+        public void BulkInsertAddsAllRowsOrNone()
+        {
+            using (SQLiteDB db = Open("CREATE TABLE Config (ID INTEGER PRIMARY KEY, Name TEXT)"))
+            {
+                DataTable table = new DataTable();
+                table.Columns.Add("ID", typeof(long));
+                table.Columns.Add("Name");
+                table.Rows.Add(1L, "first");
+                table.Rows.Add(2L, "second");
+                db.BulkInsert("Config", table);
+
+                DataRow fresh = table.NewRow();
+                fresh.ItemArray = new object[] { 3L, "third" };
+                // The second row repeats ID 1: the whole insert is rolled back, the third row too.
+                Assert.ThrowsAny<Exception>(() => db.BulkInsert("Config", new[] { fresh, table.Rows[0] }));
+                Assert.Equal(new object[] { 1L, "first" }, db.FetchTable("SELECT * FROM Config").Rows[0].ItemArray);
+                Assert.Equal(2, db.GetTableRowsCount("Config"));
+
+                // The table name alone loads the DayPurchaseCount file of the current folder.
+                string current = Environment.CurrentDirectory;
+                Environment.CurrentDirectory = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+                try
+                {
+                    File.WriteAllText("DayPurchaseCount", "4,fourth\n5,fifth\n");
+                    db.BulkInsert("Config");
+                }
+                finally { Environment.CurrentDirectory = current; }
+                Assert.Equal("fifth", db.FetchTable("SELECT Name FROM Config WHERE ID = 5").Rows[0][0]);
+            }
+        }
+
+        [Fact]
+        public void DatabaseLoggerKeysErrorRowsToTheirMessage()
+        {
+            using (SQLiteDB db = Open("CREATE TABLE LogsMessage (ID INTEGER PRIMARY KEY, Type INTEGER, Message TEXT, DateCreated DATETIME);" +
+                "CREATE TABLE LogsErrors (LogMessageID INTEGER, Error TEXT, CallStack TEXT)"))
+            {
+                LoggerDB logger = new LoggerDB(db);
+                logger.Write("started");
+                logger.WriteError(new InvalidOperationException("outer", new Exception("inner")));
+
+                DataTable messages = db.FetchTable("SELECT ID, Type, Message FROM LogsMessage ORDER BY ID");
+                Assert.Equal(new object[] { 1L, 1L, "started" }, messages.Rows[0].ItemArray);
+                Assert.Equal(new object[] { 2L, 3L, "outer" }, messages.Rows[1].ItemArray);
+                DataTable errors = db.FetchTable("SELECT LogMessageID, Error FROM LogsErrors");
+                Assert.Equal(new object[] { 2L, "outer" }, errors.Rows[0].ItemArray);
+                Assert.Equal(new object[] { 2L, "inner" }, errors.Rows[1].ItemArray);
+            }
+        }
+    }
+}
