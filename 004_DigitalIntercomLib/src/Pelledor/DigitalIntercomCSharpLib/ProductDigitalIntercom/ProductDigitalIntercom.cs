@@ -243,8 +243,9 @@ namespace Pelledor.DigitalIntercomCSharpLib.ProductDigitalIntercom
          * A method for setting a configuration.
          * </summary>
          * <param name="main_node"> root node of an XML document or document fragment </param>
+         * <param name="connection"> TCP connection </param>
          */
-        public override void setConfig(XmlNode main_node)
+        public override void setConfig(XmlNode main_node, TCPConnection connection)
         {
             foreach (XmlNode child in main_node)
             {
