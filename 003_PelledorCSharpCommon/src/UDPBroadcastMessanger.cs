@@ -78,7 +78,7 @@ namespace Pelledor.CSharpCommon
 
         private void BeginReceive()
         {
-            currentAynchResult = udpClient.BeginReceive(new AsyncCallback(this.recieveBoardPacket), null);
+            currentAynchResult = udpClient.BeginReceive(new AsyncCallback(this.recieveBoardPacket), udpClient);
         }
 
         private void recieveBoardPacket(IAsyncResult res)
@@ -86,9 +86,10 @@ namespace Pelledor.CSharpCommon
             if (stopUdpListen)
                 return;
 
-            // Ignores completions from an earlier BeginReceive, such as one still pending on a
-            // client that was closed and replaced.
-            if (res == currentAynchResult)
+            // Ignores completions from an earlier client, such as one still pending on a client
+            // that was closed and replaced. A datagram already waiting completes the receive
+            // before BeginReceive returns, so the client, not currentAynchResult, tells them apart.
+            if (res.AsyncState == udpClient)
             {
                 IPEndPoint RemoteIpEndPoint = new IPEndPoint(IPAddress.Any, 0);
 

@@ -503,7 +503,7 @@ namespace DigitalIntercomLib.Units
 
             progress.Value = progress.Max;
             this.connection.Close();
-            this.UnitFirmwareUpdate(this, "Update Succeed\n");
+            this.UnitFirmwareUpdate(this, finish ? "Update Succeed\n" : "Update Failed\n");
         }
 
         public bool ResetConfiguration()
