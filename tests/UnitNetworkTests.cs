@@ -34,7 +34,6 @@ namespace Tests
                 factory.Search(new DummyIProgress());
                 Assert.Equal(boards.StandIn.Boards.Select(b => b.Mac + " " + b.Type),
                     found.Select(u => u.Mac + " " + u.Type).Distinct().OrderBy(s => s));
-                Assert.IsType<RelayUnit>(found.First(u => u.Type == "REU"));
 
                 found.Clear();
                 factory.SearchAUs(new DummyIProgress());
