@@ -473,11 +473,9 @@ namespace VideoEntryPhoneConfigurator
 
         private void configTabs_Selecting(object sender, TabControlCancelEventArgs e)
         {
-            // A disabled tab sends the selection back to the last allowed tab. lastTabSelection is
-            // then recorded from whatever index is left selected.
-            if (!enabledTabs[configTabs.SelectedIndex])
-                configTabs.SelectedIndex = lastTabSelection;
-            lastTabSelection = configTabs.SelectedIndex;
+            // A disabled tab is not selected: the selection stays on the tab it was on.
+            if (!enabledTabs[e.TabPageIndex])
+                e.Cancel = true;
         }
 
         private void exitMenuItem_Click(object sender, EventArgs e)

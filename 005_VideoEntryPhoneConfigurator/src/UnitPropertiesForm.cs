@@ -12,7 +12,7 @@ namespace VideoEntryPhoneConfigurator
     public class UnitPropertiesForm : Form
     {
         private readonly DigitalIntercomUnit unit;
-        private readonly TableLayoutPanel table;
+        private readonly Label properties = new Label { AutoSize = true, Padding = new Padding(12) };
         private readonly LanguageManager lm = Singleton<LanguageManager>.Instance;
 
         public UnitPropertiesForm(DigitalIntercomUnit unit)
@@ -24,8 +24,7 @@ namespace VideoEntryPhoneConfigurator
             StartPosition = FormStartPosition.CenterParent;
             AutoSize = true;
             AutoSizeMode = AutoSizeMode.GrowAndShrink;
-            table = new TableLayoutPanel { ColumnCount = 2, AutoSize = true, Padding = new Padding(12) };
-            Controls.Add(table);
+            Controls.Add(properties);
         }
 
         /// <summary>
@@ -57,8 +56,7 @@ namespace VideoEntryPhoneConfigurator
 
         private void AddRow(string caption, string value)
         {
-            table.Controls.Add(new Label { Text = caption, AutoSize = true });
-            table.Controls.Add(new Label { Text = value, AutoSize = true });
+            properties.Text += caption + ": " + value + Environment.NewLine;
         }
     }
 }

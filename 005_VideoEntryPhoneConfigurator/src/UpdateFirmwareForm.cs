@@ -27,10 +27,9 @@ namespace VideoEntryPhoneConfigurator
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MaximizeBox = MinimizeBox = ShowInTaskbar = false;
             StartPosition = FormStartPosition.CenterParent;
-            AutoSize = true;
-            AutoSizeMode = AutoSizeMode.GrowAndShrink;
+            ClientSize = new System.Drawing.Size(424, 260);
 
-            FlowLayoutPanel panel = new FlowLayoutPanel { Width = 400, AutoSize = true, Padding = new Padding(12) };
+            FlowLayoutPanel panel = new FlowLayoutPanel { Dock = DockStyle.Fill, Padding = new Padding(12) };
             panel.Controls.AddRange(new Control[] { fileTextBox, browseButton, updateButton, progressBar, statusTextBox });
             Controls.Add(panel);
 
