@@ -12,14 +12,6 @@ namespace Tests
 {
     public class BoardSearchTests
     {
-        class Progress : IProgress
-        {
-            public int Value { get; set; }
-            public int Max { get; set; }
-            public bool Done;
-            public void OnProcessDone() { Done = true; }
-        }
-
         [Fact]
         public void SearchByTypeAndByMacListTheBoardThatAnswers()
         {

@@ -8,14 +8,6 @@ namespace Tests
 {
     public class RemoteUnitTests
     {
-        class Progress : IProgress
-        {
-            public int Value { get; set; }
-            public int Max { get; set; }
-            public bool Done;
-            public void OnProcessDone() { Done = true; }
-        }
-
         class Console : IConsole
         {
             public StringBuilder Text = new StringBuilder();

@@ -1,5 +1,6 @@
 using System.Xml;
 using DigitalIntercomLib.Units;
+using Pelledor.CSharpCommon;
 
 namespace Tests
 {
@@ -21,5 +22,16 @@ namespace Tests
         {
             return Read<T>(string.Format("<{0} Mac=\"{1}\" IP=\"{2}\"/>", typeof(T).Name, mac, ip));
         }
+    }
+
+    /// <summary>
+    /// Keeps what a long task reports.
+    /// </summary>
+    class Progress : IProgress
+    {
+        public int Value { get; set; }
+        public int Max { get; set; }
+        public bool Done;
+        public void OnProcessDone() { Done = true; }
     }
 }
