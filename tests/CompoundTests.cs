@@ -14,11 +14,9 @@ namespace Tests
         static Compound BuildCompound(out FrontDoorUnit fdu)
         {
             Compound compound = new Compound();
-            Building building = new Building();
-            compound.AddBuilding(building);
-            Floor floor = new Floor();
-            building.addFloor(floor);
-            Apartment first = building.AddNewApartment(floor);
+            Apartment first = Units.NewApartment(compound);
+            Building building = compound[0];
+            Floor floor = building[0];
             first.ResidentFirstName = "Anna";
             first.ResidentLastName = "Rossi";
             Apartment second = building.AddNewApartment(floor);

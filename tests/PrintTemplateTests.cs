@@ -12,11 +12,7 @@ namespace Tests
         public void EnglishTemplateTurnsASavedProjectIntoAPage()
         {
             Compound compound = new Compound();
-            Building building = new Building();
-            compound.AddBuilding(building);
-            Floor floor = new Floor();
-            building.addFloor(floor);
-            Apartment apartment = building.AddNewApartment(floor);
+            Apartment apartment = Units.NewApartment(compound);
             apartment.ResidentLastName = "Rossi";
             apartment.Add(Units.Make<ApartmentUnit>("02:00:00:00:05:01", "127.0.0.61"));
             compound.addFrontDoor().Add(Units.Make<FrontDoorUnit>("02:00:00:00:05:02", "127.0.0.62"));

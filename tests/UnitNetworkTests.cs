@@ -80,11 +80,7 @@ namespace Tests
             Board[] auBoards = { boards.Board("AU"), boards.Board("AU", 1) };
             int before = fduBoard.Frames.Length;
             Compound compound = new Compound();
-            Building building = new Building();
-            compound.AddBuilding(building);
-            Floor floor = new Floor();
-            building.addFloor(floor);
-            Apartment apartment = building.AddNewApartment(floor);
+            Apartment apartment = Units.NewApartment(compound);
             apartment.ResidentFirstName = "Anna";
             apartment.ResidentLastName = "Rossi";
             foreach (Board au in auBoards)

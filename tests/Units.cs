@@ -1,4 +1,5 @@
 using System.Xml;
+using DigitalIntercomLib;
 using DigitalIntercomLib.Units;
 using Pelledor.CSharpCommon;
 
@@ -16,6 +17,19 @@ namespace Tests
             T unit = new T();
             unit.ReadFromXMLNode(doc.DocumentElement);
             return unit;
+        }
+
+        /// <summary>
+        /// A building with a floor and an apartment added to the compound, as the tree's menus add
+        /// them.
+        /// </summary>
+        public static Apartment NewApartment(Compound compound)
+        {
+            Building building = new Building();
+            compound.AddBuilding(building);
+            Floor floor = new Floor();
+            building.addFloor(floor);
+            return building.AddNewApartment(floor);
         }
 
         public static T Make<T>(string mac, string ip) where T : DigitalIntercomUnit, new()
