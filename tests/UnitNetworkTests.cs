@@ -122,6 +122,45 @@ namespace Tests
         }
 
         [Fact]
+        public void DownloadOfTheGuardAndOfAnApartmentSendTheirCallTargets()
+        {
+            Board guardBoard = boards.Board("GU"), mcBoard = boards.Board("MC");
+            Board au = boards.Board("AU"), fdu = boards.Board("FDU"), camera = boards.Board("CU"), relay = boards.Board("REU");
+            Compound compound = new Compound();
+            Apartment apartment = Units.NewApartment(compound);
+            apartment.ResidentLastName = "Rossi";
+            MasterChorus master = boards.Unit<MasterChorus>(mcBoard);
+            master.InternetGatewayIP = "127.0.0.99";
+            foreach (ApartmentUnit unit in new[] { boards.Unit<ApartmentUnit>(au), master })
+            {
+                unit.Apartment = apartment;
+                apartment.Add(unit);
+            }
+            compound.addFrontDoor().Add(boards.Unit<FrontDoorUnit>(fdu));
+            compound[0].addCameras().Add(boards.Unit<CameraUnit>(camera));
+            compound.addRelays().Add(boards.Unit<RelayUnit>(relay));
+            Guard guard = compound.addGuard();
+            guard.Add(boards.Unit<GuardUnit>(guardBoard));
+            compound.Root = compound;
+
+            guard.DownloadConfigurationBegin(new DummyIProgress());
+            Assert.True(guard.DownloadConfigurationEnd());
+            apartment.DownloadConfigurationBegin(new DummyIProgress());
+            Assert.True(apartment.DownloadConfigurationEnd());
+
+            StandInBoards.WaitFor(() => guardBoard.Frames.LastOrDefault() == StandInBoards.SAVE && mcBoard.Frames.LastOrDefault() == StandInBoards.SAVE);
+            string handler = "<ApartmentUnitMainHandler>{0}</ApartmentUnitMainHandler>";
+            // Each unit is sent under the label of its group.
+            Assert.Contains(string.Format(handler, "<FDU ip=\"" + fdu.IP + "\" type=\"Secondary\" name=\"" + compound.FrontDoors[0].Label + "\" />"), guardBoard.Saved);
+            Assert.Contains(string.Format(handler, "<cam ip=\"" + camera.IP + "\" name=\"" + compound[0].Cameras[0].Label + "\" />"), guardBoard.Saved);
+            Assert.Contains(string.Format(handler, "<relayUnit ip=\"" + relay.IP + "\" name=\"" + compound.Relays[0].Label + "\"><name></name><name></name><name></name><name></name><name></name></relayUnit>"), guardBoard.Saved);
+            Assert.Contains(string.Format(handler, "<outercom num=\"0\" name=\"" + apartment.Label + "\" residentFirstName=\"\" residentLastName=\"Rossi\">" +
+                "<ip>" + au.IP + "</ip><ip>" + mcBoard.IP + "</ip></outercom>"), guardBoard.Saved);
+            Assert.Contains(string.Format(handler, "<outercom num=\"4\" name=\"Guard Unit\" residentFirstName=\"\" residentLastName=\"\"><ip>" + guardBoard.IP + "</ip></outercom>"), mcBoard.Saved);
+            Assert.Contains("<MasterChorusHandler internetGatewayIP=\"127.0.0.99\" />", mcBoard.Saved);
+        }
+
+        [Fact]
         public void ResetOfAMasterChorusClearsItsListsAndSaves()
         {
             Board board = boards.Board("MC");
