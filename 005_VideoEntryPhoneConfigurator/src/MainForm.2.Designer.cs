@@ -18,8 +18,6 @@ namespace VideoEntryPhoneConfigurator
 	{
 		private IContainer components = null;
 
-		private int lastTabSelection = 0;
-
 		private ICallableUnitsContainer fduButtonItem = null;
 
 		public void OnUnitDisconnected(string ip)
