@@ -19,6 +19,7 @@ namespace Tests
         {
             public readonly List<DigitalIntercomUnit> Units = new List<DigitalIntercomUnit>();
             public Dictionary<int, Apartment> Apartments { get { return apartments; } }
+            public int Saves;
 
             public Intercom() : base("AU")
             {
@@ -31,6 +32,7 @@ namespace Tests
             public override DigitalIntercomUnit FindInList(string ip) { return Units.FirstOrDefault(u => u.IP == ip); }
             protected override DigitalIntercomUnit FindInList(Type listType, string ip) { return Units.FirstOrDefault(u => u.GetType() == listType && u.IP == ip); }
             protected override void ClearList(Type listType) { Units.RemoveAll(u => u.GetType() == listType); }
+            public override void saveConfig() { Saves++; }
 
             /// <summary>
             /// A set frame as it comes in on the product's TCP port.
@@ -89,6 +91,12 @@ namespace Tests
                 // The lists the configurator clears before a download or on a reset.
                 intercom.Set("<ApartmentUnitMainHandler><FDU ip=\"NONE\" type=\"\" /><cam ip=\"NONE\" /><relayUnit ip=\"NONE\" /><outercom ip=\"NONE\" /></ApartmentUnitMainHandler>");
                 Assert.Empty(intercom.Units);
+
+                // Save and the frames of the product's own features go on to the base product.
+                ProductTests.ValueFeature feature = new ProductTests.ValueFeature(intercom);
+                intercom.Set("<value value=\"x\"/>");
+                intercom.Set("<save/>");
+                Assert.Equal("x 1", feature.Value + " " + intercom.Saves);
             }
         }
 

@@ -26,7 +26,7 @@ namespace Tests
             }
         }
 
-        class ValueFeature : Feature
+        internal class ValueFeature : Feature
         {
             public string Value;
             public ValueFeature(Product product) : base("value", product) { }

@@ -122,19 +122,20 @@ namespace Tests
         }
 
         [Fact]
-        public void DownloadOfTheGuardAndOfAnApartmentSendTheirCallTargets()
+        public void DownloadOfTheGuardAndOfARightClickedApartmentSendTheirCallTargets()
         {
             Board guardBoard = boards.Board("GU"), mcBoard = boards.Board("MC");
-            Board au = boards.Board("AU"), fdu = boards.Board("FDU"), camera = boards.Board("CU"), relay = boards.Board("REU");
+            Board au = boards.Board("AU"), otherAu = boards.Board("AU", 1), fdu = boards.Board("FDU"), camera = boards.Board("CU"), relay = boards.Board("REU");
             Compound compound = new Compound();
-            Apartment apartment = Units.NewApartment(compound);
+            Apartment apartment = Units.NewApartment(compound), other = Units.NewApartment(compound);
             apartment.ResidentLastName = "Rossi";
+            other.ResidentLastName = "Bianchi";
             MasterChorus master = boards.Unit<MasterChorus>(mcBoard);
             master.InternetGatewayIP = "127.0.0.99";
-            foreach (ApartmentUnit unit in new[] { boards.Unit<ApartmentUnit>(au), master })
+            foreach (ApartmentUnit unit in new[] { boards.Unit<ApartmentUnit>(au), master, boards.Unit<ApartmentUnit>(otherAu) })
             {
-                unit.Apartment = apartment;
-                apartment.Add(unit);
+                unit.Apartment = unit.IP == otherAu.IP ? other : apartment;
+                unit.Apartment.Add(unit);
             }
             compound.addFrontDoor().Add(boards.Unit<FrontDoorUnit>(fdu));
             compound[0].addCameras().Add(boards.Unit<CameraUnit>(camera));
@@ -142,11 +143,28 @@ namespace Tests
             Guard guard = compound.addGuard();
             guard.Add(boards.Unit<GuardUnit>(guardBoard));
             compound.Root = compound;
+            Action<object> download = item => Window.RunToMessage(f =>
+            {
+                f.Select(item);
+                f.Call("apartmentDownloadConfigurationMenuItem_Click", null, EventArgs.Empty);
+            });
 
-            guard.DownloadConfigurationBegin(new DummyIProgress());
-            Assert.True(guard.DownloadConfigurationEnd());
-            apartment.DownloadConfigurationBegin(new DummyIProgress());
-            Assert.True(apartment.DownloadConfigurationEnd());
+            // The Apartment tab shows the first apartment while the other one is right-clicked.
+            Window.Run(f =>
+            {
+                f.Open(compound);
+                f.Select(apartment);
+                f.Call("compoundTreeView_NodeMouseDoubleClick", null, null);
+            });
+            int auFrames = au.Frames.Length, guardFrames = guardBoard.Frames.Length;
+            download(other);
+            StandInBoards.WaitFor(() => otherAu.Saved.Contains("<ApartmentUnitMainHandler residentFirstName=\"\" residentLastName=\"Bianchi\" />"));
+            Assert.Equal(auFrames, au.Frames.Length);
+            Assert.Equal(guardFrames, guardBoard.Frames.Length);
+            Window.Run(f => Assert.Same(apartment, f.Get<Apartment>("currentApartment")));
+
+            download(guard);
+            download(apartment);
 
             StandInBoards.WaitFor(() => guardBoard.Frames.LastOrDefault() == StandInBoards.SAVE && mcBoard.Frames.LastOrDefault() == StandInBoards.SAVE);
             string handler = "<ApartmentUnitMainHandler>{0}</ApartmentUnitMainHandler>";

@@ -1,7 +1,9 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using DigitalIntercomLib;
 using DigitalIntercomLib.Units;
 using VideoEntryPhoneConfigurator;
 
@@ -34,6 +36,22 @@ namespace Tests
             form.Value.Invoke((MethodInvoker)(() => action(form.Value)));
         }
 
+        /// <summary>
+        /// Runs a handler that ends with a message box, and closes the box as a user would.
+        /// </summary>
+        public static void RunToMessage(Action<MainForm> action)
+        {
+            IAsyncResult run = form.Value.BeginInvoke((MethodInvoker)(() => action(form.Value)));
+            Form box = null;
+            for (int i = 0; i < 600 && box == null; i++)
+            {
+                Thread.Sleep(50);
+                box = (Form)form.Value.Invoke((Func<Form>)(() => Application.OpenForms.Cast<Form>().FirstOrDefault(open => open != form.Value)));
+            }
+            form.Value.Invoke((MethodInvoker)(() => box.Close()));
+            form.Value.EndInvoke(run);
+        }
+
         public static object Call(this MainForm f, string method, params object[] args)
         {
             try
@@ -58,6 +76,27 @@ namespace Tests
         {
             typeof(MainForm).GetField("compound", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(f, null);
             f.Call("newProjectToolStripMenuItem_Click", null, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Shows the compound as File > Open shows the project it has read.
+        /// </summary>
+        public static void Open(this MainForm f, Compound compound)
+        {
+            typeof(MainForm).GetField("compound", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(f, compound);
+            f.Call("EnableProjectOpenItems", true);
+            f.Call("addTreeViewItem", compound, null);
+        }
+
+        /// <summary>
+        /// Selects the node that shows the item, as a click on it does.
+        /// </summary>
+        public static void Select(this MainForm f, object item)
+        {
+            TreeView tree = f.Get<TreeView>("compoundTreeView");
+            Func<TreeNodeCollection, TreeNode> find = null;
+            find = nodes => nodes.Cast<TreeNode>().Select(node => node.Tag == item ? node : find(node.Nodes)).FirstOrDefault(node => node != null);
+            tree.SelectedNode = find(tree.Nodes);
         }
     }
 }

@@ -407,11 +407,8 @@ namespace VideoEntryPhoneConfigurator
         {
             // Both casts use as, so at most one of apartment or guard comes from the tag. A tag of
             // any other type leaves both null.
-            if (currentApartment == null) // the menu item doesn't launch the ApartmentSelectedItem event becasue the guard is the selected item not the apartment
-            {
-                currentApartment = compoundTreeView.SelectedNode.Tag as Apartment;
-                currentGuard = compoundTreeView.SelectedNode.Tag as Guard;
-            }
+            Apartment apartment = compoundTreeView.SelectedNode.Tag as Apartment; // the right-clicked node, not the Apartment tab's
+            Guard guard = compoundTreeView.SelectedNode.Tag as Guard;
             
             string cfgDwnldTitle = lm["DownloadConfiguration"];
             bool cont = true;
@@ -431,15 +428,15 @@ namespace VideoEntryPhoneConfigurator
             if (cont)
             {
                 bool download_result = false;
-                if (currentApartment != null)
+                if (apartment != null)
                 {
-                    currentApartment.DownloadConfigurationBegin(this);
-                    download_result = currentApartment.DownloadConfigurationEnd();
+                    apartment.DownloadConfigurationBegin(this);
+                    download_result = apartment.DownloadConfigurationEnd();
                 }               
-                if (currentGuard != null)
+                if (guard != null)
                 {
-                    currentGuard.DownloadConfigurationBegin(this);
-                    download_result = currentGuard.DownloadConfigurationEnd();
+                    guard.DownloadConfigurationBegin(this);
+                    download_result = guard.DownloadConfigurationEnd();
                 }
 
                 UpdateAllNodeIcons();

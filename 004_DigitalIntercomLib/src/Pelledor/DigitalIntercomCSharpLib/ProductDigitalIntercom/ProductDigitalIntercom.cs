@@ -297,6 +297,7 @@ namespace Pelledor.DigitalIntercomCSharpLib.ProductDigitalIntercom
                     CallHandler.RtspServer.setConfig(child);
                 }
             }
+            base.setConfig(main_node, connection);
         }
 
         /**
