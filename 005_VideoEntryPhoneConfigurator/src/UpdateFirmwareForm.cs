@@ -62,6 +62,8 @@ namespace VideoEntryPhoneConfigurator
                 return;
             }
             statusTextBox.AppendText(message.Replace("\n", Environment.NewLine));
+            // The update ends with "Update Succeed" or "Update Failed"; then another can start.
+            if (message.StartsWith("Update ")) updateButton.Enabled = browseButton.Enabled = true;
         }
 
         protected override void OnFormClosed(FormClosedEventArgs e)
