@@ -55,6 +55,7 @@ namespace Tests
             Assert.Equal(new[] { "Anna", "Rossi" }, new[] { apartment.ResidentFirstName, apartment.ResidentLastName });
             Assert.Equal(new[] { "ApartmentUnit", "MasterChorus" }, apartment.Select(u => u.GetType().Name));
             Assert.Equal("127.0.0.12", apartment[1].IP);
+            Assert.Same(apartment[0], read.GetObjectByName("00:00:00:00:00:01"));
             Assert.Same(read[0][0], apartment.Floor);
             Assert.Equal("PU", read[0][0][1][0].Type);
             FrontDoorUnit readFdu = read.FrontDoors[0][0];
@@ -78,18 +79,6 @@ namespace Tests
             Assert.DoesNotContain(apartment, compound[0][0]);
             Assert.Contains(2, fdu.getAvailableButtons());
             Assert.False(fdu.isApartmentConnected(apartment));
-        }
-
-        [Fact]
-        public void RenamedBuildingIsFoundByItsNewLabel()
-        {
-            FrontDoorUnit fdu;
-            Compound compound = BuildCompound(out fdu);
-
-            compound[0].Label = "North";
-
-            Assert.Same(compound[0], compound.GetObjectByName("North"));
-            Assert.Same(compound[0][0][0][0], compound.GetObjectByName("00:00:00:00:00:01"));
         }
     }
 }

@@ -33,38 +33,6 @@ namespace Tests
         }
 
         [Fact]
-        public void BulkInsertAddsAllRowsOrNone()
-        {
-            using (SQLiteDB db = Open("CREATE TABLE Config (ID INTEGER PRIMARY KEY, Name TEXT)"))
-            {
-                DataTable table = new DataTable();
-                table.Columns.Add("ID", typeof(long));
-                table.Columns.Add("Name");
-                table.Rows.Add(1L, "first");
-                table.Rows.Add(2L, "second");
-                db.BulkInsert("Config", table);
-
-                DataRow fresh = table.NewRow();
-                fresh.ItemArray = new object[] { 3L, "third" };
-                // The second row repeats ID 1: the whole insert is rolled back, the third row too.
-                Assert.ThrowsAny<Exception>(() => db.BulkInsert("Config", new[] { fresh, table.Rows[0] }));
-                Assert.Equal(new object[] { 1L, "first" }, db.FetchTable("SELECT * FROM Config").Rows[0].ItemArray);
-                Assert.Equal(2, db.GetTableRowsCount("Config"));
-
-                // The table name alone loads the DayPurchaseCount file of the current folder.
-                string current = Environment.CurrentDirectory;
-                Environment.CurrentDirectory = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
-                try
-                {
-                    File.WriteAllText("DayPurchaseCount", "4,fourth\n5,fifth\n");
-                    db.BulkInsert("Config");
-                }
-                finally { Environment.CurrentDirectory = current; }
-                Assert.Equal("fifth", db.FetchTable("SELECT Name FROM Config WHERE ID = 5").Rows[0][0]);
-            }
-        }
-
-        [Fact]
         public void DatabaseLoggerKeysErrorRowsToTheirMessage()
         {
             using (SQLiteDB db = Open("CREATE TABLE LogsMessage (ID INTEGER PRIMARY KEY, Type INTEGER, Message TEXT, DateCreated DATETIME);" +

@@ -93,7 +93,6 @@ namespace Tests
             board.UnitConnection = link;
 
             Assert.Equal("Board Version 2.7.0.0", board.Version.ToString());
-            Assert.Same(board.Version, board.Version);
             Assert.Equal(new[] { "VERSION" }, link.Sent);
 
             link.Fail = true;

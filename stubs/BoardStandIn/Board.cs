@@ -62,11 +62,6 @@ namespace BoardStandIn
         public string[] Frames { get { lock (sync) return frames.ToArray(); } }
 
         /// <summary>
-        /// Each element a set frame carried, in order.
-        /// </summary>
-        public string[] Settings { get { lock (sync) return settings.ToArray(); } }
-
-        /// <summary>
         /// The settings as the last save found them.
         /// </summary>
         public string[] Saved { get { lock (sync) return saved.ToArray(); } }
