@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using DigitalIntercomLib;
 using DigitalIntercomLib.Units;
@@ -103,6 +105,12 @@ namespace Tests
         [Fact]
         public void AnIncomingCallRingsAndStopsAndAReplyPlaysTheAnsweringUnit()
         {
+            // The front door unit at 127.0.0.3 is told that its call ended. A listener there stands
+            // for it; without one the product, which listens on every address, takes that frame.
+            TcpListener fdu = new TcpListener(IPAddress.Parse("127.0.0.3"), 2008);
+            fdu.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+            fdu.Start();
+            using (fdu.Server)
             using (Intercom intercom = NewIntercom())
             {
                 Gui gui = new Gui();
