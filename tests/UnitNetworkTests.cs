@@ -145,7 +145,7 @@ namespace Tests
             compound.Root = compound;
             Action<object> download = item => Window.RunToMessage(f =>
             {
-                f.Select(item);
+                f.SelectNode(item);
                 f.Call("apartmentDownloadConfigurationMenuItem_Click", null, EventArgs.Empty);
             });
 
@@ -153,7 +153,7 @@ namespace Tests
             Window.Run(f =>
             {
                 f.Open(compound);
-                f.Select(apartment);
+                f.SelectNode(apartment);
                 f.Call("compoundTreeView_NodeMouseDoubleClick", null, null);
             });
             int auFrames = au.Frames.Length, guardFrames = guardBoard.Frames.Length;

@@ -91,7 +91,7 @@ namespace Tests
         /// <summary>
         /// Selects the node that shows the item, as a click on it does.
         /// </summary>
-        public static void Select(this MainForm f, object item)
+        public static void SelectNode(this MainForm f, object item)
         {
             TreeView tree = f.Get<TreeView>("compoundTreeView");
             Func<TreeNodeCollection, TreeNode> find = null;
