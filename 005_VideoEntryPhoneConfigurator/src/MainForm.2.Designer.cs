@@ -461,6 +461,13 @@ namespace VideoEntryPhoneConfigurator
 			this.compoundTreeView.SelectedNode = e.Node;
 		}
 
+		private void compoundTreeView_MouseDown(object sender, MouseEventArgs e)
+		{
+			// Mono opens a node's menu before NodeMouseClick, so a right-click selects its node here.
+			TreeNode node = this.compoundTreeView.GetNodeAt(e.X, e.Y);
+			if (e.Button == MouseButtons.Right && node != null) this.compoundTreeView.SelectedNode = node;
+		}
+
 		private void removeMenuItem_Click(object sender, EventArgs e)
 		{
 			object tag = this.compoundTreeView.SelectedNode.Tag;

@@ -495,11 +495,12 @@ namespace VideoEntryPhoneConfigurator
             if (fduButtonItem == null) e.Cancel = true;
         }
 
-        private void fduButtonsListView_MouseClick(object sender, MouseEventArgs e)
+        private void fduButtonsListView_MouseDown(object sender, MouseEventArgs e)
         {
-            // Right-click records the item under the cursor. Any other button clears the choice.
+            // Right-click records the item under the cursor (none on empty space) before the menu
+            // opens. Any other button clears the choice.
             if (e.Button == MouseButtons.Right)
-                fduButtonItem = fduButtonsListView.GetItemAt(e.X, e.Y).Tag as ICallableUnitsContainer;
+                fduButtonItem = fduButtonsListView.GetItemAt(e.X, e.Y)?.Tag as ICallableUnitsContainer;
             else fduButtonItem = null;
         }
 

@@ -280,6 +280,7 @@ namespace VideoEntryPhoneConfigurator
             this.compoundTreeView.AfterLabelEdit += new System.Windows.Forms.NodeLabelEditEventHandler(this.apartmentsTreeView_AfterLabelEdit);
             this.compoundTreeView.DragDrop += new System.Windows.Forms.DragEventHandler(this.apartmentsTreeView_DragDrop);
             this.compoundTreeView.NodeMouseClick += new System.Windows.Forms.TreeNodeMouseClickEventHandler(this.apartmentsTreeView_NodeMouseClick);
+            this.compoundTreeView.MouseDown += new System.Windows.Forms.MouseEventHandler(this.compoundTreeView_MouseDown);
             this.compoundTreeView.BeforeLabelEdit += new System.Windows.Forms.NodeLabelEditEventHandler(this.apartmentsTreeView_BeforeLabelEdit);
             this.compoundTreeView.AfterExpand += new System.Windows.Forms.TreeViewEventHandler(this.compoundTreeView_AfterExpandOrCollapse);
             this.compoundTreeView.ItemDrag += new System.Windows.Forms.ItemDragEventHandler(this.apartmentsTreeView_ItemDrag);
@@ -1305,7 +1306,7 @@ namespace VideoEntryPhoneConfigurator
             this.tableLayoutPanel3.SetRowSpan(this.fduButtonsListView, 2);
             this.fduButtonsListView.UseCompatibleStateImageBehavior = false;
             this.fduButtonsListView.View = System.Windows.Forms.View.Details;
-            this.fduButtonsListView.MouseClick += new System.Windows.Forms.MouseEventHandler(this.fduButtonsListView_MouseClick);
+            this.fduButtonsListView.MouseDown += new System.Windows.Forms.MouseEventHandler(this.fduButtonsListView_MouseDown);
             this.fduButtonsListView.DragDrop += new System.Windows.Forms.DragEventHandler(this.fduButtonsListView_DragDrop);
             this.fduButtonsListView.DragOver += new System.Windows.Forms.DragEventHandler(this.fduButtonsListView_DragOver);
             // 
