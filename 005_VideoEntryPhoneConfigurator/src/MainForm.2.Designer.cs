@@ -461,11 +461,12 @@ namespace VideoEntryPhoneConfigurator
 			this.compoundTreeView.SelectedNode = e.Node;
 		}
 
-		private void compoundTreeView_MouseDown(object sender, MouseEventArgs e)
+		private void treeNodeContextMenu_Opening(object sender, CancelEventArgs e)
 		{
-			// Mono opens a node's menu before NodeMouseClick, so a right-click selects its node here.
-			TreeNode node = this.compoundTreeView.GetNodeAt(e.X, e.Y);
-			if (e.Button == MouseButtons.Right && node != null) this.compoundTreeView.SelectedNode = node;
+			// Mono opens a node's menu before NodeMouseClick, and before the tree's MouseDown when it
+			// ends a name edit, so the node under the cursor is selected here.
+			TreeNode node = this.compoundTreeView.GetNodeAt(this.compoundTreeView.PointToClient(Control.MousePosition));
+			if (node != null) this.compoundTreeView.SelectedNode = node;
 		}
 
 		private void removeMenuItem_Click(object sender, EventArgs e)

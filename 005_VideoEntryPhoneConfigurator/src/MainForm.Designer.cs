@@ -280,7 +280,6 @@ namespace VideoEntryPhoneConfigurator
             this.compoundTreeView.AfterLabelEdit += new System.Windows.Forms.NodeLabelEditEventHandler(this.apartmentsTreeView_AfterLabelEdit);
             this.compoundTreeView.DragDrop += new System.Windows.Forms.DragEventHandler(this.apartmentsTreeView_DragDrop);
             this.compoundTreeView.NodeMouseClick += new System.Windows.Forms.TreeNodeMouseClickEventHandler(this.apartmentsTreeView_NodeMouseClick);
-            this.compoundTreeView.MouseDown += new System.Windows.Forms.MouseEventHandler(this.compoundTreeView_MouseDown);
             this.compoundTreeView.BeforeLabelEdit += new System.Windows.Forms.NodeLabelEditEventHandler(this.apartmentsTreeView_BeforeLabelEdit);
             this.compoundTreeView.AfterExpand += new System.Windows.Forms.TreeViewEventHandler(this.compoundTreeView_AfterExpandOrCollapse);
             this.compoundTreeView.ItemDrag += new System.Windows.Forms.ItemDragEventHandler(this.apartmentsTreeView_ItemDrag);
@@ -829,6 +828,7 @@ namespace VideoEntryPhoneConfigurator
             this.removeToolStripMenuItem});
             this.apartmentEditContextMenu.Name = "contextMenuStrip1";
             resources.ApplyResources(this.apartmentEditContextMenu, "apartmentEditContextMenu");
+            this.apartmentEditContextMenu.Opening += new System.ComponentModel.CancelEventHandler(this.treeNodeContextMenu_Opening);
             this.apartmentEditContextMenu.Opened += new System.EventHandler(this.apartmentEditContextMenu_Opened);
             // 
             // addToolStripMenuItem
@@ -893,6 +893,7 @@ namespace VideoEntryPhoneConfigurator
             this.apartmentDownloadConfigurationMenuItem});
             this.apartmentItemContextMenu.Name = "contextMenuStrip1";
             resources.ApplyResources(this.apartmentItemContextMenu, "apartmentItemContextMenu");
+            this.apartmentItemContextMenu.Opening += new System.ComponentModel.CancelEventHandler(this.treeNodeContextMenu_Opening);
             // 
             // apartmnetRemoveMenuItem
             // 
@@ -937,6 +938,7 @@ namespace VideoEntryPhoneConfigurator
             this.downloadFirmwareMenuItem});
             this.unitContextMenu.Name = "contextMenuStrip1";
             resources.ApplyResources(this.unitContextMenu, "unitContextMenu");
+            this.unitContextMenu.Opening += new System.ComponentModel.CancelEventHandler(this.treeNodeContextMenu_Opening);
             this.unitContextMenu.Opening += new System.ComponentModel.CancelEventHandler(this.unitContextMenu_Opening);
             // 
             // removeUnitMenuItem
