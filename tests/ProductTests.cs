@@ -101,5 +101,33 @@ namespace Tests
                 configurator.Stop();
             }
         }
+
+        [Fact]
+        public void SkipsAMessageThatIsNotAProductAndAnswersAGetWithNoChildren()
+        {
+            TcpListener configurator = new TcpListener(IPAddress.Loopback, 2018);
+            configurator.Start();
+            TCPConnection connection = new TCPConnection("127.0.0.1");
+            try
+            {
+                using (Board board = new Board(2018))
+                {
+                    ValueFeature feature = new ValueFeature(board);
+                    new FeatureDB(board, null);
+                    byte[] data = Encoding.ASCII.GetBytes("0:XML:<?xml version=\"1.0\"?><product><set><value value=\"x\"/></set></product>|" +
+                        "0:XML:<product><get/></product>|0:XML:<product><set><value value=\"y\"/></set></product>|");
+                    board.parseTCPMessage(data, data.Length, connection);
+
+                    Assert.Equal("y", feature.Value);
+                    Assert.Equal("", connection.RemainMessage);
+                    Assert.True(configurator.Pending());
+                }
+            }
+            finally
+            {
+                connection.Close();
+                configurator.Stop();
+            }
+        }
     }
 }

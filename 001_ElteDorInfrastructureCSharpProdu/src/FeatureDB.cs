@@ -78,7 +78,7 @@ namespace ElteDor.Infrastructure.CSharpProductFeatures
         {
             
 
-            string query = xmlNode.Attributes["query"].Value;
+            string query = xmlNode.Attributes["query"]?.Value ?? "";
             
             string trimmedQuery = query.Trim().ToLower();
 

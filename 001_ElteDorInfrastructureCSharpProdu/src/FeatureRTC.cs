@@ -23,12 +23,12 @@ namespace ElteDor.Infrastructure.CSharpProductFeatures
 
         public string GetCurrentDate()
         {
-            return DateTime.Now.ToString("dd/MM/yyyy");
+            return DateTime.Now.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
         }
 
         public string GetCurrentTime()
         {
-            return DateTime.Now.ToString("HH:mm:ss");
+            return DateTime.Now.ToString("HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
         }
 
         public override void getConfig(XmlNode xmlNode)
@@ -98,7 +98,7 @@ namespace ElteDor.Infrastructure.CSharpProductFeatures
                 catch (Exception ex)
                 {
                     String msg = ex.Message;
-                    return;
+                    continue;
                 }
         }
     }

@@ -174,7 +174,11 @@ namespace ElteDor.Infrastructure.CSharpProductFeatures
                         continue;
                     }
                     if (xdoc.FirstChild.Name != "product")
-                        return;
+                    {
+                        connection.RemainMessage = connection.RemainMessage.Substring(endIndex + 1);
+                        endIndex = connection.RemainMessage.IndexOf('|');
+                        continue;
+                    }
                     if (xdoc.FirstChild.FirstChild.Name == "get")
                     {
                         if (xdoc.FirstChild.FirstChild.Attributes["response"] != null)

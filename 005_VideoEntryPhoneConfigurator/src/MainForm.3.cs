@@ -589,11 +589,12 @@ namespace VideoEntryPhoneConfigurator
             Value += 2;
 
             projectWebBrowser.Url = new Uri(printTempFile);  
-            // Polls every 100 ms on the calling thread until the browser reports it is no longer
-            // busy.
+            // Polls every 100 ms on the calling thread, letting the browser handle its messages,
+            // until the browser reports it is no longer busy.
             while (projectWebBrowser.IsBusy)
             {
                 if (Value == Max) Max += 10;
+                Application.DoEvents();
                 Thread.Sleep(100);
             }
             Value += Max;

@@ -920,7 +920,7 @@ namespace VideoEntryPhoneConfigurator
             // 
             // openProjectFileDialog
             // 
-            this.openProjectFileDialog.InitialDirectory = "%HOMEPATH%";
+            this.openProjectFileDialog.InitialDirectory = System.Environment.ExpandEnvironmentVariables("%HOMEPATH%");
             // 
             // unitContextMenu
             // 
