@@ -68,6 +68,32 @@ namespace Tests
         }
 
         [Fact]
+        public void AddressBookButtonsKeepOneEntryPerApartment()
+        {
+            Compound compound = new Compound();
+            Apartment first = Units.NewApartment(compound);
+            Apartment second = compound[0].AddNewApartment(compound[0][0]), third = compound[0].AddNewApartment(compound[0][0]);
+            FrontDoorUnit fdu = Units.Read<FrontDoorUnit>("<FrontDoorUnit Mac=\"00:00:00:00:00:08\" IP=\"127.0.0.18\">" +
+                "<buttonUnits><ButtonUnit id=\"Addressbook\"/></buttonUnits></FrontDoorUnit>");
+            compound.addFrontDoor().Add(fdu);
+            fdu.Root = compound;
+            foreach (Apartment apartment in new[] { first, second, third })
+                fdu.assignButtons(-1, apartment);
+
+            fdu.unassignButton(first.UniqueID);
+            Assert.Equal(new[] { -1, 2, 3 }, new[] { first, second, third }.Select(fdu.GetApartmentButton));
+            Assert.Equal(2, fdu.ButtonsCount);
+
+            // The front door unit's reply to the buttons upload lists the same two apartments.
+            byte[] reply = System.Text.Encoding.ASCII.GetBytes("0:XML:<product><get response=\"1\"><FDUMainHandler><buttons>" +
+                "<button num=\"2\" building=\"0\" floor=\"0\" apartment_num=\"1\"/><button num=\"3\" building=\"0\" floor=\"0\" apartment_num=\"2\"/>" +
+                "</buttons></FDUMainHandler></get></product>|");
+            fdu.parseTCPMessage(reply, reply.Length, null);
+            Assert.Equal(2, fdu.ButtonsCount);
+            Assert.Equal(new[] { -1, 2, 3 }, new[] { first, second, third }.Select(fdu.GetApartmentButton));
+        }
+
+        [Fact]
         public void RemovedApartmentLeavesItsFloorAndFrontDoorButton()
         {
             FrontDoorUnit fdu;

@@ -1,6 +1,7 @@
 using System;
 using System.Configuration;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using DigitalIntercomLib;
 using DigitalIntercomLib.Units;
@@ -175,6 +176,41 @@ namespace Tests
                 Assert.Equal(DragDropEffects.None, toSecond.Effect);
                 Assert.Equal(2, fdu.GetApartmentButton((Apartment)apartmentNode.Tag));
                 Assert.Equal("Apartment1", buttons.Items[0].SubItems[2].Text);
+            });
+        }
+
+        [Fact]
+        public void BuildingTakesOneFrontDoorButtonPerApartment()
+        {
+            Window.Run(f =>
+            {
+                TreeNode apartmentNode = AddApartment(f);
+                TreeView tree = f.Get<TreeView>("compoundTreeView");
+                Building building = (Building)tree.Nodes[0].Tag;
+                Floor upper = new Floor();
+                building.addFloor(upper);
+                Apartment[] apartments = { (Apartment)apartmentNode.Tag, building.AddNewApartment(building[0]), building.AddNewApartment(upper), building.AddNewApartment(upper) };
+                f.Call("addMainFrontDoor_Click", null, EventArgs.Empty);
+                TreeNode frontDoorNode = tree.Nodes[1];
+                f.Get<ListView>("fdusListView").Items.Clear();
+                f.addFoundBoard(Units.Read<FrontDoorUnit>("<FrontDoorUnit Mac=\"02:00:00:00:03:02\" IP=\"127.0.0.42\">" +
+                    "<buttonUnits><ButtonUnit id=\"0\"/></buttonUnits></FrontDoorUnit>"));
+                f.Call("apartmentsTreeView_DragDrop", tree, DragTo(frontDoorNode, f.Get<ListView>("fdusListView").Items[0]));
+                tree.SelectedNode = frontDoorNode.Nodes[0];
+                f.Call("compoundTreeView_NodeMouseDoubleClick", null, null);
+                ListView buttons = f.Get<ListView>("fduButtonsListView");
+
+                // From the last button the building's apartments would run past the buttons.
+                DragEventArgs toLast = Drag(buttons, buttons.Items[3].Bounds, tree.Nodes[0]);
+                f.Call("fduButtonsListView_DragOver", buttons, toLast);
+                DragEventArgs toFirst = Drag(buttons, buttons.Items[0].Bounds, tree.Nodes[0]);
+                f.Call("fduButtonsListView_DragOver", buttons, toFirst);
+                f.Call("fduButtonsListView_DragDrop", buttons, toFirst);
+
+                FrontDoorUnit fdu = (FrontDoorUnit)frontDoorNode.Nodes[0].Tag;
+                Assert.Equal(DragDropEffects.None, toLast.Effect);
+                Assert.Equal(DragDropEffects.Copy, toFirst.Effect);
+                Assert.Equal(new[] { 2, 3, 4, 5 }, apartments.Select(fdu.GetApartmentButton));
             });
         }
 

@@ -131,6 +131,10 @@ namespace Tests
                 Assert.Equal(new[] { true, false, true, false }, busy);
                 Assert.Equal(new[] { "Ring", "SetCaller 127.0.0.3", "StopRing", "StopURL",
                     "PlayAV rtsp://127.0.0.9:8554/audio", "SetCaller 127.0.0.9", "StopRing", "StopURL" }, gui.Calls);
+
+                // A caller that gives no caller_type rings as one from an unknown place.
+                intercom.Set("<ApartmentUnitMainHandler incoming_call=\"start\" ip=\"127.0.0.3\" port=\"8554\" stream_name=\"AV\" id=\"1\" />");
+                Assert.Equal(BoardType_E.UNKNOWN_PLACE, intercom.State.Caller.BoardType);
             }
         }
     }

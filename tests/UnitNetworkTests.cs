@@ -74,6 +74,26 @@ namespace Tests
         }
 
         [Fact]
+        public void FrontDoorCommandsReachTheBoardAsWholeElements()
+        {
+            Board board = boards.Board("FDU");
+            int before = board.Frames.Length;
+            FrontDoorUnit fdu = boards.Unit<FrontDoorUnit>(board);
+
+            fdu.SendXmlResetCommand();
+            fdu.SendGetIpsCommand(3, "127.0.0.3");
+            fdu.sendCallSelectedAuCommand("127.0.0.3");
+
+            StandInBoards.WaitFor(() => board.Frames.Length >= before + 3);
+            Assert.Equal(new[]
+            {
+                "<product><set><reset type=\"1\"/></set></product>",
+                "<product><get><FDUMainHandler><outercom num =\"3\"><ip>127.0.0.3</ip></outercom></FDUMainHandler></get></product>",
+                "<product><set><FDUMainHandler make_call= \"\" ip=\"127.0.0.3\"/></set></product>",
+            }, board.Frames.Skip(before));
+        }
+
+        [Fact]
         public void DownloadOfAFrontDoorUnitSendsItsButtonsAndConfiguresTheApartmentUnits()
         {
             Board fduBoard = boards.Board("FDU");

@@ -48,10 +48,10 @@ namespace DigitalIntercomLib
             {
                 System.Console.WriteLine(e.Message);
                 System.Console.WriteLine(e.StackTrace);
-                // If the exception has no inner exception, this line throws a
-                // NullReferenceException.
-                System.Console.WriteLine(e.InnerException.Message);
-                System.Console.WriteLine(e.InnerException.StackTrace);
+                // An exception may have no inner exception, for example when the file's root
+                // element is not a Compound; then these lines print empty lines.
+                System.Console.WriteLine(e.InnerException?.Message);
+                System.Console.WriteLine(e.InnerException?.StackTrace);
             }
             finally
             {

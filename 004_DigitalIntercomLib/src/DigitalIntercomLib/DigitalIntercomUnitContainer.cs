@@ -296,31 +296,31 @@ namespace DigitalIntercomLib
         }
 
         /// <summary>
-        /// The index is checked against the count before resolving, and resolving can shrink the
-        /// list. So an index valid before the check may still be out of range afterwards.
+        /// The index is checked against the count UnitCount gives after resolving, since resolving
+        /// can shrink the list.
         /// </summary>
         public object UnitAtIndex(Type t, int i)
         {
-            if (t == typeof(RelayUnit) && i < relays.Count)
+            if (t == typeof(RelayUnit) && i < UnitCount(t))
             {
                 assignUnknownRelays();
                 return relays.Values[i];
             }
             if ((t == typeof(FrontDoorUnit) || t == typeof(FrontDoor))
-                 && i < fdus.Count)
+                 && i < UnitCount(t))
             {
                 assignUnknownFdus();
                 // Dictionary has no indexer by position, so the values are copied to a list. The
                 // order is the dictionary's enumeration order, not sorted.
                 return fdus.Values.ToList()[i];
             }
-            if (t==typeof(CameraUnit) && i < cameras.Count)
+            if (t==typeof(CameraUnit) && i < UnitCount(t))
             {
                 assignUnknownCameras();
                 return cameras.Values[i];
             }
             if ((t == typeof(Apartment) || t == typeof(Guard)
-                ) && i < outercoms.Count)
+                ) && i < UnitCount(t))
             {
                 assignUnknownApartments();
                 return outercoms.Values[i];

@@ -3,6 +3,7 @@ using Pelledor.BoardsManager;
 using System.Xml;
 using Pelledor.CSharpCommon;
 using System.Threading;
+using System.Security;
 
 namespace DigitalIntercomLib.Units
 {
@@ -71,7 +72,7 @@ namespace DigitalIntercomLib.Units
         internal void SendSetResidentNameCommand()
         {
             SendXmlSetCommand(
-                string.Format(AU_SET_RESIDENT_NAME, Apartment.ResidentFirstName, Apartment.ResidentLastName));
+                string.Format(AU_SET_RESIDENT_NAME, SecurityElement.Escape(Apartment.ResidentFirstName), SecurityElement.Escape(Apartment.ResidentLastName)));
         }
 
         /// <summary>
@@ -220,7 +221,7 @@ namespace DigitalIntercomLib.Units
 
         public void SendUnitRenamedCommand(int typeRenamed, int group, int id, string newName)
         {
-            SendXmlSetCommand(string.Format(UNIT_RENAMED, typeRenamed, group, id, newName));
+            SendXmlSetCommand(string.Format(UNIT_RENAMED, typeRenamed, group, id, SecurityElement.Escape(newName)));
         }
 
         public void SendPrivacyStatusCommand(bool privacy, string ip, int id)

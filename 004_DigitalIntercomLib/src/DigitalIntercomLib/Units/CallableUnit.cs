@@ -69,7 +69,7 @@ namespace DigitalIntercomLib.Units
             string ips = "";
             foreach (ApartmentUnit unit in apartment)
                 ips += string.Format(AU_SET_OUTERCOM_IP_FORMAT, unit.IP);
-            SendXmlSetCommand(XML_PREFIX + string.Format(AU_SET_OUTERCOM_FORMAT, id, apartment.Label, apartment.ResidentFirstName, apartment.ResidentLastName, ips) + XML_POSTFIX);
+            SendXmlSetCommand(XML_PREFIX + string.Format(AU_SET_OUTERCOM_FORMAT, id, apartment.Label, System.Security.SecurityElement.Escape(apartment.ResidentFirstName), System.Security.SecurityElement.Escape(apartment.ResidentLastName), ips) + XML_POSTFIX);
         }
 
         /// <summary>

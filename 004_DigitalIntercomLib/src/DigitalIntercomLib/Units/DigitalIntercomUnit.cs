@@ -155,8 +155,9 @@ namespace DigitalIntercomLib.Units
 
         public virtual void Disconnect()
         {
-            // Connected sends a probe, so removal and close happen only when that send succeeds.
-            if (this.Connected)
+            // Removal and close happen whenever a connection exists, also when the unit has gone
+            // offline.
+            if (this.connection != null)
             {
                 this.unitsCollection.Remove(this.ip);
                 this.connection.Close();
@@ -249,7 +250,7 @@ namespace DigitalIntercomLib.Units
         /// </summary>
         public void SendXmlResetCommand()
         {
-            this.SendXmlSetCommand("<reset type=\"1\">");
+            this.SendXmlSetCommand("<reset type=\"1\"/>");
         }
 
         /// <summary>
@@ -471,8 +472,8 @@ namespace DigitalIntercomLib.Units
                     }
                     else if (e is NullReferenceException)
                     {
-                        // This retries without counting a second or advancing progress.
-                        continue;
+                        // This retries, counting the second so the timeout still ends the loop.
+                        sec++; continue;
                     }
 
                     throw;
@@ -503,6 +504,7 @@ namespace DigitalIntercomLib.Units
 
             progress.Value = progress.Max;
             this.connection.Close();
+            this.LongPeriodResult = finish;
             this.UnitFirmwareUpdate(this, finish ? "Update Succeed\n" : "Update Failed\n");
         }
 
@@ -593,8 +595,9 @@ namespace DigitalIntercomLib.Units
             get { return ip; }
             private set
             {
-                // Every assignment builds a new connection and re-adds the unit to the collection.
-                // This includes assignments from a reply's IP attribute.
+                // Every assignment closes the old connection, builds a new one and re-adds the unit
+                // to the collection. This includes assignments from a reply's IP attribute.
+                if (this.connection != null) this.connection.Close();
                 this.ip = value;
                 this.connection = new TCPConnection(this.ip);
                 this.connection.Parser = this;

@@ -86,9 +86,11 @@ namespace DigitalIntercomLib.Units
         protected override void CloseConnection(string ip)
         {
             base.CloseConnection(ip);
-            // The handler is fired after the base close has finished.
-            if (onUnitDisconnected != null)
-                onUnitDisconnected(ip);
+            // The handler is fired after the base close has finished. The field is read once, so
+            // an unsubscribe on another thread cannot null it between.
+            OnUnitDisconnected handler = onUnitDisconnected;
+            if (handler != null)
+                handler(ip);
         }
         #endregion
     }

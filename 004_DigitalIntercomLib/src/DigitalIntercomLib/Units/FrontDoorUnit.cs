@@ -5,6 +5,7 @@ using System.Linq;
 using System.Xml;
 using System.Dynamic;
 using System.Threading;
+using System.Security;
 
 namespace DigitalIntercomLib.Units
 {
@@ -21,9 +22,9 @@ namespace DigitalIntercomLib.Units
         private const String CLOSE_RELAY                         = "<FDUMainHandler test_relays= \"{0}\"  relay_state=\"stop\"/>";
         private const String DOOR_STATUS                         = "<FDUMainHandler door_status= \"\" />";
         private const String BELL_IN                             = "<FDUMainHandler bell_in= \"\" />";
-        private const String APARTMENT_IPS                       = "<FDUMainHandler><outercom num =\"{0}\"><ip>{1}</ip></FDUMainHandler>";
+        private const String APARTMENT_IPS                       = "<FDUMainHandler><outercom num =\"{0}\"><ip>{1}</ip></outercom></FDUMainHandler>";
         private const String DIPSWITCH_STATE                     = "<FDUMainHandler dips_state= \"\" />";
-        private const String CALL_SELECTED_AU                    = "<FDUMainHandler make_call= \"\" ip={0}/>";
+        private const String CALL_SELECTED_AU                    = "<FDUMainHandler make_call= \"\" ip=\"{0}\"/>";
         private const String PRESSED_RELEASE_DOOR_START          = "<FDUMainHandler release_door= \"start\"/>";
         private const String PRESSED_RELEASE_DOOR_STOP           = "<FDUMainHandler release_door= \"stop\"/>";
         private const String ANSWER_CALL_COMMAND                 = "<FDUMainHandler answer_call =\"{1}\" ip=\"{0}\" port= \"8554\" stream_name=\"audio\"/>";
@@ -238,10 +239,9 @@ namespace DigitalIntercomLib.Units
 
                 if (connectedUnits == FduUnits_E.AddressBook)
                 {
-                    // In AddressBook mode the later values are shifted down one place, using loop
-                    // positions as keys.
-                    for (int i = no; i < buttonsLink.Count - 1; i++)
-                        buttonsLink[i] = buttonsLink[i + 1];
+                    // In AddressBook mode keys are UniqueIDs, so the entry is removed, as
+                    // unassignButton(ICallableUnitsContainer) leaves it out.
+                    buttonsLink.Remove(no);
                 }
             }
         }
@@ -251,8 +251,9 @@ namespace DigitalIntercomLib.Units
             
             if (o == null)
             {
-                // Clears the slot but does not call RemoveUnit on the container that was there.
-                buttonsLink[no] = null;
+                // Clears the slot as unassignButton does, telling the container that was there; an
+                // unknown button number is skipped.
+                if (buttonsLink.ContainsKey(no)) unassignButton(no);
                 return;
             }
             ICallableUnitsContainer containter = o as ICallableUnitsContainer;
@@ -273,9 +274,9 @@ namespace DigitalIntercomLib.Units
                             buttonsLink[no] = containter;
                     }
         
-                    // The link is made in both directions, even in normal mode when the button
-                    // number did not exist and nothing was stored.
-                    containter.AddFrontDoorUnit(this);
+                    // The link is made in both directions, but only when a button holds the
+                    // container.
+                    if (buttonsLink.ContainsValue(containter)) containter.AddFrontDoorUnit(this);
                 }
             }
             else
@@ -306,7 +307,9 @@ namespace DigitalIntercomLib.Units
                     {
                         if (connectedUnits != FduUnits_E.AddressBook)
                         {
-                            for (int i = 0; i < building.Count; i++, no++)
+                            // Each floor starts right after the buttons of the floor before, as
+                            // isButtonAvailable(Building, int) checks them.
+                            for (int i = 0; i < building.Count; no += building[i].Count, i++)
                                 assignButtons(no, building[i]);
                         }
                         else
@@ -365,7 +368,7 @@ namespace DigitalIntercomLib.Units
                         // The number sent matches the key scheme: the physical button in normal
                         // mode, the UniqueID in AddressBook mode.
                         num = connectedUnits != FduUnits_E.AddressBook ? buttonsLink.Keys[i] : apartment.UniqueID;
-                        xmlString = string.Format(BUTTON_XML_ELEMENT, num, apartment.ResidentLastName, apartment.ResidentFirstName, apartment.Floor.Building.IndexInCompound, apartment.Floor.BuildingIndexNo, apartment.BuildingIndexNo);
+                        xmlString = string.Format(BUTTON_XML_ELEMENT, num, SecurityElement.Escape(apartment.ResidentLastName), SecurityElement.Escape(apartment.ResidentFirstName), apartment.Floor.Building.IndexInCompound, apartment.Floor.BuildingIndexNo, apartment.BuildingIndexNo);
 
                         for (int j = 0; j < apartment.Count; j++)
                         {
@@ -524,9 +527,9 @@ namespace DigitalIntercomLib.Units
             if (ConnectedUnits == FduUnits_E.AddressBook && buttonsLink.IndexOfValue(container) == -1)
                 return true;
 
-            // Normal mode: the container is not linked elsewhere and the slot is free; throws if
-            // no is not a key.
-            return !buttonsLink.ContainsValue(container) && buttonsLink[no] == null;
+            // Normal mode: the container is not linked elsewhere and the slot is free; a no that is
+            // not a key, such as a floor's apartment past the last button, is not available.
+            return !buttonsLink.ContainsValue(container) && buttonsLink.ContainsKey(no) && buttonsLink[no] == null;
         }
 
         public bool isButtonAvailable(Floor floor, int no)
@@ -724,6 +727,8 @@ namespace DigitalIntercomLib.Units
                         break;
                     case "buttons":
                         {
+                            // AddressBook keys are UniqueIDs, which the rows below add again.
+                            if (connectedUnits == FduUnits_E.AddressBook) buttonsLink.Clear();
                             for (int j = 0; j < buttonsLink.Count; j++)
                             {
                                 // Values are cleared but keys kept, so the unit layout from

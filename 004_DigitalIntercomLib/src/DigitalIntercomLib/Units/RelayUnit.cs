@@ -174,8 +174,9 @@ namespace DigitalIntercomLib.Units
             this.openRelay(relayNum);
 
              int i = relayNum - 1;
-            // Minus sign represent a request to resend if gone missing.
-            this.relay[i].numTimesOpened = (this.relay[i].numTimesOpened + 1) * -1;
+            // Minus sign represent a request to resend if gone missing; the count grows by one
+            // whatever its sign.
+            this.relay[i].numTimesOpened = (System.Math.Abs(this.relay[i].numTimesOpened) + 1) * -1;
 
             if (!waitForAck)
                 this.openRelay(relayNum);
@@ -329,6 +330,7 @@ namespace DigitalIntercomLib.Units
                 return (reply.Status == IPStatus.Success);
             }
             catch { }
+            finally { pingSender.Dispose(); }
 
             return false;
 

@@ -36,8 +36,9 @@ namespace Pelledor.DigitalIntercomCSharpLib.ProductDigitalIntercom
         {
             gui.PlayAV(url, screenNum);
             TimerCallback tm = new TimerCallback(sendRRToServer);
-            // Starts at once and repeats every 5000 ms. A timer already on this screen is replaced
-            // without being disposed.
+            // Starts at once and repeats every 5000 ms. A timer already on this screen is disposed
+            // before it is replaced.
+            if (sendRRTimers[screenNum] != null) sendRRTimers[screenNum].Dispose();
             sendRRTimers[screenNum] = new Timer(tm, this, 0, 5000);
         }
 
@@ -52,6 +53,7 @@ namespace Pelledor.DigitalIntercomCSharpLib.ProductDigitalIntercom
         {
             gui.PlayAV(url, fileName, screenNum);
             TimerCallback tm = new TimerCallback(sendRRToServer);
+            if (sendRRTimers[screenNum] != null) sendRRTimers[screenNum].Dispose();
             sendRRTimers[screenNum] = new Timer(tm, this, 0, 5000);
         }
 

@@ -190,9 +190,11 @@ namespace Pelledor.DigitalIntercomCSharpLib.ProductDigitalIntercom
         public void UnitAdded()
         {
             // Handlers are invoked on the caller's thread; an exception from one stops the rest.
-            if (onUnitAdded != null)
+            // The field is read once, so an unsubscribe on another thread cannot null it between.
+            OnUnitAddedDel handler = onUnitAdded;
+            if (handler != null)
             {
-                onUnitAdded();
+                handler();
             }
         }
 
@@ -344,9 +346,9 @@ namespace Pelledor.DigitalIntercomCSharpLib.ProductDigitalIntercom
                             // A start without port, stream name or id is ignored silently.
                             if ((port != null) && (stream_name != null) && (child.Attributes.GetNamedItem("id") != null))
                             {
-                                // caller_type is read without a null check, so a start message
-                                // that has id but no caller_type throws here.
-                                string boardType = child.Attributes.GetNamedItem("caller_type").Value;
+                                // A start message without caller_type gives a null type, which
+                                // recognizeBoardType maps to UNKNOWN_PLACE.
+                                string boardType = (child.Attributes.GetNamedItem("caller_type") != null) ? child.Attributes.GetNamedItem("caller_type").Value : null;
                                 // A non-numeric id throws a FormatException from Convert.ToInt32.
                                 int id = Convert.ToInt32(child.Attributes.GetNamedItem("id").Value);
                                 caller.ID = id;
@@ -467,17 +469,17 @@ namespace Pelledor.DigitalIntercomCSharpLib.ProductDigitalIntercom
                         RelayUnit u = new RelayUnit(ip);
 
                         u.Name = ((child.Attributes["name"] != null) ? (child.Attributes["name"].Value) : (""));
-                        // The index counts every child node, so text or other elements between
-                        // name elements shift later relay positions.
+                        // The index counts the name elements only, so text or other elements
+                        // between them do not shift later relay positions.
                         int relayIndex = 0;
 
                         foreach (XmlNode cc in child.ChildNodes)
                         {
-                            // Only the first five child positions can set a relay name; later ones
+                            // Only the first five name elements can set a relay name; later ones
                             // are dropped.
                             if (cc.Name == "name" && relayIndex < 5)
                                 u.setRelayName(relayIndex, cc.InnerText);
-                            relayIndex++;
+                            if (cc.Name == "name") relayIndex++;
                         }
 
                         AddToList(u);
