@@ -35,6 +35,15 @@ namespace Tests
         }
 
         [Fact]
+        public void SignatureWithAKeyWhoseBlocksDoNotDivide1024BytesIsRead()
+        {
+            // 1536 bits: 192-byte blocks, so 1024-byte cuts would fall inside a block.
+            RSACryptoServiceProvider keys = new RSACryptoServiceProvider(1536);
+            byte[] signed = new CodecDigitalSignature { PrivateKey = keys.ToXmlString(true) }.Encode(Data);
+            Assert.Equal(Data, new CodecDigitalSignature { PublicKey = keys.ToXmlString(false) }.Decode(signed));
+        }
+
+        [Fact]
         public void Rfc2898HasherDecodesWhatItEncoded()
         {
             byte[] encoded = new CodecRfc2898StringHasher("password").Encode("user's secret");

@@ -14,7 +14,7 @@ namespace Pelledor.CSharpCommon.Encryption
         RSAEncryption rsa;
 
         /// <summary>
-        /// Data is processed in chunks of at most this many bytes, and the results are
+        /// Encode processes data in chunks of at most this many bytes, and the results are
         /// concatenated; e.g. 2500 bytes become 1024, 1024 and 452.
         /// </summary>
         int MAX_BLOB_SIZE = 1024;
@@ -84,14 +84,14 @@ namespace Pelledor.CSharpCommon.Encryption
 
         public override byte[] Encode(byte[] input)
         {
-            // Requires PrivateKey to be set first; Decode requires PublicKey and cuts its input at
-            // the same 1024-byte boundaries.
+            // Requires PrivateKey to be set first; Decode requires PublicKey and reads the whole
+            // input as key-size blocks, since each 1024-byte chunk becomes whole key-size blocks.
             return HandleBigData(input, rsa.PrivateEncryption);
         }
 
         public override byte[] Decode(byte[] input)
         {
-            return HandleBigData(input, rsa.PublicDecryption);
+            return rsa.PublicDecryption(input);
         }
     }
 }

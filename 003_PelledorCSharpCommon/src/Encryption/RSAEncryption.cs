@@ -10,8 +10,8 @@ namespace Pelledor.CSharpCommon.Encryption
     /// that gives its data back), which RSACryptoServiceProvider does not offer. Each block of at
     /// most key size - 11 bytes is padded as PKCS#1 v1.5 type 1 (00 01 FF..FF 00 data) and becomes
     /// one key-size block, so an encrypted text is a whole number of key-size blocks.
-    /// CodecDigitalSignature cuts texts at 1024 bytes, so its round trip needs a key whose size
-    /// divides 1024 bytes: 1024, 2048, 4096 or 8192 bits. The keys are RSAKeyValue xml strings.
+    /// CodecDigitalSignature cuts texts at 1024 bytes to encode and decodes the whole text, so
+    /// its round trip takes a key of any size. The keys are RSAKeyValue xml strings.
     /// </summary>
     public class RSAEncryption
     {
