@@ -1,6 +1,9 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using Pelledor.CSharpCommon;
 using Pelledor.CSharpCommon.Loggers;
 using Xunit;
@@ -23,12 +26,28 @@ namespace Tests
             {
                 // Through the base class, as the database feature holds it.
                 DataBase db = sqlite;
+                Assert.True(db.IsConnected());
                 Assert.Equal(1, db.ExeInsertCommand("INSERT INTO Config (Name) VALUES (@param0)", DbType.String, "first"));
                 Assert.Equal(2, db.ExeInsertCommand("INSERT INTO Config (Name) VALUES (@param0)", DbType.String, "second"));
 
                 DataTable rows = db.FetchTable("SELECT ID FROM Config WHERE Name = @param0", DbType.String, "second");
                 Assert.Equal(2L, rows.Rows[0]["ID"]);
                 Assert.Equal(2, db.GetTableRowsCount("Config"));
+
+                DataTable empty = db.CreateEmptyTable("Config");
+                Assert.Equal(new[] { "ID", "Name" }, empty.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+                Assert.Empty(empty.Rows);
+            }
+        }
+
+        [Fact]
+        public void SqlServerControlKeepsATypedPasswordWhole()
+        {
+            using (SqlServerInstaceControl control = new SqlServerInstaceControl { ServerName = "server", UserName = "sa", Password = "pa;ss'word" })
+            {
+                ((ComboBox)control.Controls.Find("comboBoxAuthentication", true)[0]).SelectedIndex = 1;
+                SqlConnectionStringBuilder read = new SqlConnectionStringBuilder(control.ConnectionString);
+                Assert.Equal(new[] { "server", "sa", "pa;ss'word" }, new[] { read.DataSource, read.UserID, read.Password });
             }
         }
 

@@ -46,9 +46,9 @@ namespace Pelledor.CSharpCommon
                 // A null connection also throws and ends up returning false.
                 if (cn.State != ConnectionState.Open) return false;
 
-                // The scalar must box an int. Any other result type throws here and is reported as
-                // not connected.
-                int n = (int)ExecScalarCommand("SELECT 1");
+                // The scalar is converted to int, so SQLite's long 1 counts too. A result that does
+                // not convert throws here and is reported as not connected.
+                int n = Convert.ToInt32(ExecScalarCommand("SELECT 1"));
                 return (n == 1);
             }
             catch (Exception ex)
@@ -188,7 +188,8 @@ namespace Pelledor.CSharpCommon
 
         public DataTable CreateEmptyTable(string tableName)
         {
-            System.Data.Common.DbDataAdapter da = dbProviderFactory.CreateDataAdapter();
+            // The provider's own identifier quoting keeps the name a single table name.
+            System.Data.Common.DbDataAdapter da = CreateDataAdapter("SELECT * FROM " + dbProviderFactory.CreateCommandBuilder().QuoteIdentifier(tableName));
             DataTable dataTable = new DataTable();
             da.FillSchema(dataTable, SchemaType.Source);
             return dataTable;
@@ -383,14 +384,18 @@ namespace Pelledor.CSharpCommon
                 cmd.CommandType = CommandType.Text;
                 da.InsertCommand = cmd;
 
-                DbDataReader read = cmd.ExecuteReader();
-                int id = -1;
-                if (read.HasRows && read.Read())
+                // The reader is closed on every path, as the connection serves no other command
+                // while it is open.
+                using (DbDataReader read = cmd.ExecuteReader())
                 {
-                    id = (int)read.GetDecimal(0);
+                    int id = -1;
+                    if (read.HasRows && read.Read())
+                    {
+                        id = (int)read.GetDecimal(0);
+                    }
+                    read.Close();
+                    return id;
                 }
-                read.Close();
-                return id;
             }
             catch (System.Exception exc)
             {

@@ -147,20 +147,22 @@ namespace Pelledor.CSharpCommon
 
             // Run as a reader so the command can return a value; the first column of the first row
             // is read as decimal and truncated to int, and -1 means no row.
-            DbDataReader dr = command.ExecuteReader();
-
-            int res = -1;
-            if (dr.HasRows)
+            using (command)
+            using (DbDataReader dr = command.ExecuteReader())
             {
-                if (dr.Read())
+                int res = -1;
+                if (dr.HasRows)
                 {
-                    res = (int)dr.GetDecimal(0);
+                    if (dr.Read())
+                    {
+                        res = (int)dr.GetDecimal(0);
+                    }
+
                 }
 
+                dr.Close();
+                return res;
             }
-
-            dr.Close();
-            return res;
         }
         #endregion
 

@@ -40,7 +40,7 @@ namespace Pelledor.CSharpCommon
     /// <param name="instance">The instance.</param>
     /// <param name="database">The database.</param>
     public SqlServerDB(string username, string password, string instance, string database) :
-       this(string.Format(CONNECTION_STRING_SQL_AUTHENTICATION_FORMAT, instance, database, username, password))
+       this(new SqlConnectionStringBuilder { DataSource = instance, InitialCatalog = database, UserID = username, Password = password }.ConnectionString)
     {
     }
 
@@ -50,7 +50,7 @@ namespace Pelledor.CSharpCommon
     /// <param name="instance">The instance.</param>
     /// <param name="database">The database.</param>
     public SqlServerDB(string instance, string database) :
-       this(string.Format(CONNECTION_STRING_NT_AUTHENTICATION_FORMAT, instance, database))
+       this(new SqlConnectionStringBuilder { DataSource = instance, InitialCatalog = database, IntegratedSecurity = true }.ConnectionString)
     {
     }
 
@@ -92,7 +92,7 @@ namespace Pelledor.CSharpCommon
     /// <returns></returns>
     public override int DropTable(string tableName)
     {
-      string query = string.Format(" IF OBJECT_ID(N'{0}', 'U') IS NOT NULL EXEC(N'DROP TABLE ' + N'{0}') ", EscapeLiteral(EscapeLiteral(tableName)));
+      string query = string.Format(" IF OBJECT_ID(N'{0}', 'U') IS NOT NULL EXEC(N'DROP TABLE ' + N'{0}') ", EscapeLiteral(tableName));
       return this.ExecCommand(query);
     }
 
@@ -107,14 +107,18 @@ namespace Pelledor.CSharpCommon
     {
       try
       {
-        SqlConnection connection = new SqlConnection(this.cn.ConnectionString);
-        connection.Open();
-        SqlBulkCopy bulk = new SqlBulkCopy(connection);
-        bulk.DestinationTableName = tablename;
-        bulk.BulkCopyTimeout = 1800;
-        bulk.WriteToServer(table);
-        bulk.Close();
-        connection.Close();
+        using (SqlConnection connection = new SqlConnection(this.cn.ConnectionString))
+        {
+          connection.Open();
+          using (SqlBulkCopy bulk = new SqlBulkCopy(connection))
+          {
+            bulk.DestinationTableName = tablename;
+            bulk.BulkCopyTimeout = 1800;
+            bulk.WriteToServer(table);
+            bulk.Close();
+          }
+          connection.Close();
+        }
       }
       catch (System.Exception ex)
       {
@@ -175,8 +179,15 @@ namespace Pelledor.CSharpCommon
       pathParameter.DbType = DbType.String;
       pathParameter.Value = path;
       cmd.Parameters.Add(pathParameter);
-      cmd.ExecuteNonQuery();
-      connection.Close();
+      try
+      {
+        cmd.ExecuteNonQuery();
+      }
+      finally
+      {
+        cmd.Dispose();
+        connection.Close();
+      }
     }
 
     /// <summary>

@@ -53,13 +53,14 @@ namespace Pelledor.CSharpCommon
                 string connection_string;
                 // Index 1 is "SQL Server Authentication" by item order in InitializeComponent. Any
                 // other index builds an integrated-security string.
+                // The builder quotes each value, so a ; or quote in a typed value stays in it.
                 if (this.comboBoxAuthentication.SelectedIndex == 1)
-                    connection_string = String.Format(CONNECTION_STRING_SQL_AUTHENTICATION_FORMAT, 
-                                                    this.ServerName, this.initialCatalog, 
-                                                    this.UserName, this.Password);
+                    connection_string = new SqlConnectionStringBuilder {
+                                                    DataSource = this.ServerName, InitialCatalog = this.initialCatalog, 
+                                                    UserID = this.UserName, Password = this.Password }.ConnectionString;
                 else
-                    connection_string = String.Format(CONNECTION_STRING_NT_AUTHENTICATION_FORMAT,
-                                                    this.ServerName, this.initialCatalog);
+                    connection_string = new SqlConnectionStringBuilder {
+                                                    DataSource = this.ServerName, InitialCatalog = this.initialCatalog, IntegratedSecurity = true }.ConnectionString;
 
                 return connection_string;    
             }    
