@@ -3,6 +3,7 @@ using System.Linq;
 using System.Security.Cryptography;
 using Pelledor.CSharpCommon;
 using Pelledor.CSharpCommon.Encryption;
+using Pelledor.CSharpCommon.Network;
 using Xunit;
 
 namespace Tests
@@ -59,6 +60,15 @@ namespace Tests
             Assert.Equal(new DateTime(2024, 3, 5, 9, 7, 3), codec.Decode("5.3.2024 9:7:3"));
             Assert.Throws<ArgumentException>(() => codec.Decode("5.3.2024"));
             Assert.ThrowsAny<ArgumentException>(() => codec.Decode("5.13.2024 9:7:3"));
+        }
+
+        [Fact]
+        public void NetworkUtilitiesTakeOnlyAWholeIPOrMAC()
+        {
+            Assert.True(NetworkUtilities.IsIPValid("192.168.1.20"));
+            Assert.False(NetworkUtilities.IsIPValid("192.168.1.20.5"));
+            Assert.True(NetworkUtilities.IsMACValid("00:1A:2B:3C:4D:5E"));
+            Assert.False(NetworkUtilities.IsMACValid("192.168.1.20"));
         }
 
         [Fact]

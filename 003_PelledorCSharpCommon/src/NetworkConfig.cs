@@ -7,7 +7,8 @@ using System.Collections.Generic;
 namespace Pelledor.CSharpCommon
 {
     /// <summary>
-    /// Singleton over the IP-enabled adapters in one WMI instance collection read at construction.
+    /// Singleton over the IP-enabled adapters in one WMI instance collection read at construction
+    /// and read again after SetIP.
     /// Interface numbers count only IP-enabled adapters, in enumeration order, so 1 means the
     /// second IP-enabled adapter, not the second WMI entry.
     /// </summary>
@@ -29,7 +30,7 @@ namespace Pelledor.CSharpCommon
         private NetworkConfig()
         {
             this.managementClass = new ManagementClass("Win32_NetworkAdapterConfiguration");
-            // Every method enumerates this one collection instead of issuing a new WMI query.
+            // Every method enumerates this one collection; only SetIP issues a new WMI query.
             this.managementObjectCollection = this.managementClass.GetInstances();
             this.MAC = "00:00:00:00:00:00";
             this.DeafaultGateway = this.SubnetMask = this.IP = IPAddress.Any.ToString();
@@ -159,11 +160,12 @@ namespace Pelledor.CSharpCommon
         /// <returns>Returns true for assigned data.</returns>
         public bool SetIP(string IPAddress, string SubnetMask, string Gateway)
         {
-            // Only the first IP-enabled adapter is changed, because both branches below return.
-            // InterfaceNumber does not choose the target here.
+            // Only the selected IP-enabled adapter (InterfaceNumber, counted as in
+            // InitializeProperties) is changed, because both branches below return.
+            int count = 0;
             foreach (ManagementObject obj in managementObjectCollection)
             {
-                if (!(bool)obj["IPEnabled"])
+                if (!(bool)obj["IPEnabled"] || count++ < this.interfaceNumber)
                     continue;
 
                 try
@@ -183,13 +185,17 @@ namespace Pelledor.CSharpCommon
                     setIP["IPAddress"] = new string[] { IPAddress };
                     setIP["SubnetMask"] = new string[] { SubnetMask };
 
+                    // ReturnValue 0 and 1 (reboot needed) are success; any other is an error.
                     response = obj.InvokeMethod("EnableStatic", setIP, null);
+                    bool done = (uint)response["ReturnValue"] <= 1;
                     response = obj.InvokeMethod("SetGateways", setGateway, null);
+                    done = done && (uint)response["ReturnValue"] <= 1;
 
                     // Reloads the cached IP, mask and gateway for the selected interface so they
-                    // reflect the new settings.
+                    // reflect the new settings; the objects read before hold the old ones.
+                    this.managementObjectCollection = this.managementClass.GetInstances();
                     InitializeProperties(this.interfaceNumber);
-                    return true;
+                    return done;
                 }
                 catch (Exception)
                 {
@@ -224,9 +230,9 @@ namespace Pelledor.CSharpCommon
                     try
                     {
                         ManagementBaseObject newDNS = obj.GetMethodParameters("SetDNSServerSearchOrder");
-                        // Each comma-separated part becomes one server, in order; the first is the
-                        // primary.
-                        newDNS["DNSServerSearchOrder"] = DNS.Split(',');
+                        // Each comma-separated part, spaces dropped, becomes one server, in order;
+                        // the first is the primary.
+                        newDNS["DNSServerSearchOrder"] = DNS.Replace(" ", "").Split(',');
                         ManagementBaseObject setDNS = obj.InvokeMethod("SetDNSServerSearchOrder", newDNS, null);
                     }
                     catch (Exception)

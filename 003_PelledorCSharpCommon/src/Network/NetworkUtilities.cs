@@ -7,13 +7,14 @@ namespace Pelledor.CSharpCommon.Network
     {
         public static bool IsIPValid(string ip)
         {
-            String pattern = @"\b(?:(?:25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)\.){3}(?:25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)\b";
+            String pattern = @"^(?:(?:25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)\.){3}(?:25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)$";
             return Regex.IsMatch(ip, pattern);
         }
 
         public static bool IsMACValid(string mac)
         {
-            String pattern = @"\b(?:(?:25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)\.){3}(?:25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)\b";
+            // Six colon-separated hex pairs, e.g. 00:1A:2B:3C:4D:5E.
+            String pattern = @"^(?:[0-9A-Fa-f]{2}:){5}[0-9A-Fa-f]{2}$";
             return Regex.IsMatch(mac, pattern);
         }
     }
