@@ -93,6 +93,7 @@ namespace Pelledor.CSharpCommon
                 {
                     control = item;
                     form.Controls.Remove(control);
+                    control.Dispose();
                 }
 
                 int x = form.Location.X;

@@ -127,8 +127,8 @@ namespace Pelledor.CSharpCommon
             }
 
             /// <summary>
-            /// Path splits at the first backslash; a path without one selects nothing. The drive
-            /// part is not compared with rootNode, so the remainder is walked under every drive.
+            /// Path splits at the first backslash; a path without one selects nothing. The
+            /// remainder is walked under the drive the path names (its letter in either case).
             /// </summary>
             private void SetDefaultNodeRootNode(string path, TreeView tree)
             {
@@ -143,17 +143,18 @@ namespace Pelledor.CSharpCommon
                     foreach (TreeNode subnode in rootNode.Nodes)
                         this.PopulateNode(subnode);
 
-                    this.SetDefaultNode(remainPath, rootNode);
+                    if (String.Equals(rootNode.Tag.ToString(), drive, StringComparison.OrdinalIgnoreCase))
+                        this.SetDefaultNode(remainPath, rootNode);
                 }
             }
 
             private void SetDefaultNode(string path, TreeNode node)
             {
                
-                // Only segments followed by a backslash are matched, so in "Data\Db" the last
-                // segment "Db" is never selected unless the path ends with a backslash.
+                // A last segment without a trailing backslash is matched too, so "Data\Db" selects
+                // "Db"; an empty path gives an empty segment, which no folder matches.
                 if (path.IndexOf("\\") == -1)
-                    return;
+                    path += "\\";
 
                 string dir = path.Remove(path.IndexOf("\\"));
                 string subpath = path.Remove(0, dir.Length + 1);

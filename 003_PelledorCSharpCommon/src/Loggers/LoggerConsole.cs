@@ -75,7 +75,7 @@ namespace Pelledor.CSharpCommon.Loggers
 
         protected override void WriteErrorImpl(Exception ex)
         {
-            Console.Write("Cougth exception. Message: " + ex.Message + " at \n" + ex.StackTrace);
+            Console.WriteLine("Cougth exception. Message: " + ex.Message + " at \n" + ex.StackTrace);
         }
 
         /// <summary>

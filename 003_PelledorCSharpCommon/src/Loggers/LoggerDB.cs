@@ -41,6 +41,10 @@ namespace Pelledor.CSharpCommon.Loggers
 
         protected override void WriteWarningImpl(string message)
         {
+            // A null message writes nothing, as in WriteImpl.
+            if (message == null)
+                return;
+
             if(message.Length >= 499)
                 message = message.Substring(0, 499);
 
@@ -58,6 +62,10 @@ namespace Pelledor.CSharpCommon.Loggers
 
         protected override void WriteErrorImpl(string message)
         {
+            // A null message writes nothing, as in WriteImpl.
+            if (message == null)
+                return;
+
             if(message.Length >= 499)
                 message = message.Substring(0, 499);
 

@@ -44,8 +44,9 @@ namespace Pelledor.CSharpCommon.Loggers
 
         public static void RemoveEntery(string Source)
         {
-            // Deletes the whole event log with this name, not only one entry.
-            System.Diagnostics.EventLog.Delete(Source);
+            // Deletes the whole event log the logger made for this source (its name plus "s"),
+            // not only one entry.
+            System.Diagnostics.EventLog.Delete(Source + "s");
         }
 
         protected override void WriteErrorImpl(Exception ex)
