@@ -11,7 +11,7 @@ namespace Pelledor.CSharpCommon
 {
     /// <summary>
     /// One device connection: sendClient carries outgoing data and, once startTcpRecive runs, the
-    /// reader thread reads from it too.
+    /// reader thread reads from it too, or from the socket adopted through SetRecieverSocket.
     /// </summary>
     public class TCPConnection : IDisposable
     {
@@ -54,10 +54,12 @@ namespace Pelledor.CSharpCommon
 
         internal void SetRecieverSocket(Socket socket)
         {
-            if (receiverClient == null)
-                receiverClient = new TcpClient();
+            // A new client for each adopted socket, as a client keeps the stream of its first
+            // socket; the socket the client makes for itself is closed.
+            receiverClient = new TcpClient();
+            receiverClient.Client.Close();
 
-            // Adopts a socket accepted elsewhere; only SendDataToReceiver uses it.
+            // Adopts a socket accepted elsewhere; SendDataToReceiver and startTcpRecive use it.
             receiverClient.Client = socket;
             receiverClientStream = receiverClient.GetStream();
 
@@ -67,8 +69,7 @@ namespace Pelledor.CSharpCommon
 
         public bool PingSuccess(int timeout)
         {
-            Ping myPing = new Ping();
-
+            using (Ping myPing = new Ping())
             try
             {
                 PingReply reply = myPing.Send(ip, timeout);
@@ -140,6 +141,8 @@ namespace Pelledor.CSharpCommon
                 }
                 catch (Exception)
                 {
+                    if (sendClient != null)
+                        sendClient.Close();
                     sendClient = null;
                     stream = null;
                     logger.WriteError(string.Format("Failed to connect IP: {0} , port: {1} thread {2}", ip, port, Thread.CurrentThread.Name));
@@ -152,7 +155,7 @@ namespace Pelledor.CSharpCommon
         {
             lock (lock_connection_obj)
             {
-                if (sendClient == null)
+                if (sendClient == null && !listenerEnabled)
                     return;
 
                 try
@@ -164,7 +167,8 @@ namespace Pelledor.CSharpCommon
                         stream.Close();
                     stream = null;
 
-                    sendClient.Close();
+                    if (sendClient != null)
+                        sendClient.Close();
                     sendClient = null;
                 }
                 catch (Exception ee)
@@ -293,12 +297,14 @@ namespace Pelledor.CSharpCommon
                 throw new Exception("Listner already enabled");
             }
 
-            // Shares the send connection; starting twice throws while a listener is active.
-            receiverClient = sendClient;
+            // Reads the socket adopted through SetRecieverSocket, or else shares the send
+            // connection; starting twice throws while a listener is active.
+            if (receiverClientStream == null)
+                receiverClient = sendClient;
      
             boardRecieverThread = new Thread(new ParameterizedThreadStart(TcpRecieverThreadFunc));
             listenerEnabled = true;
-            boardRecieverThread.Start(null);
+            boardRecieverThread.Start(receiverClient);
         }
 
         /**
@@ -310,8 +316,8 @@ namespace Pelledor.CSharpCommon
             {
                 try
                 {
-                    if (sendClient != null)
-                        sendClient.GetStream().Close();
+                    if (receiverClient != null)
+                        receiverClient.GetStream().Close();
                 }
                 catch (Exception ee)
                 {
@@ -324,7 +330,9 @@ namespace Pelledor.CSharpCommon
 
         private void TcpRecieverThreadFunc(object param)
         {
-            NetworkStream strm = sendClient.GetStream();
+            // param is the client that this thread reads.
+            TcpClient client = (TcpClient)param;
+            NetworkStream strm = client.GetStream();
 
             Byte[] bytes = new Byte[4096];
             int i = 0;
@@ -348,10 +356,10 @@ namespace Pelledor.CSharpCommon
                 if (Parser != null)
                     Parser.parseTCPMessage(bytes, i, this);
             }
-            // The reader thread closes sendClient itself, so Connected turns false once the device
-            // disconnects.
+            // The reader thread closes its own client, so Connected turns false once the device
+            // disconnects, while a client that Connect opened since stays open.
             strm.Close();
-            sendClient.Close();
+            client.Close();
             listenerEnabled = false;
             if (i == 0 && Parser != null)
                 Parser.parseTCPMessage(bytes, i, this);

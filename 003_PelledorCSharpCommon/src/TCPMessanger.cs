@@ -28,15 +28,21 @@ namespace Pelledor.CSharpCommon
         public virtual void Add(TCPConnection connection)
         {
             // Replaces any connection already stored for this address without closing it.
-            if (!ip2Connection.ContainsKey(connection.IP))
-                ip2Connection.Add(connection.IP, connection);
-            else ip2Connection[connection.IP] = connection;
+            lock (ip2Connection)
+            {
+                if (!ip2Connection.ContainsKey(connection.IP))
+                    ip2Connection.Add(connection.IP, connection);
+                else ip2Connection[connection.IP] = connection;
+            }
         }
 
         public virtual void Remove(string ip)
         {
-            if (ip2Connection.ContainsKey(ip))
-                ip2Connection.Remove(ip);
+            lock (ip2Connection)
+            {
+                if (ip2Connection.ContainsKey(ip))
+                    ip2Connection.Remove(ip);
+            }
         }
 
         public TCPConnection this[string ip]
@@ -61,10 +67,13 @@ namespace Pelledor.CSharpCommon
         {
             TCPConnection conn;
             // An existing connection for the address is reused even if the port differs.
-            if (!ip2Connection.TryGetValue(ip, out conn))
+            lock (ip2Connection)
             {
-                conn = createConnection(ip);
-                ip2Connection.Add(ip,conn);
+                if (!ip2Connection.TryGetValue(ip, out conn))
+                {
+                    conn = createConnection(ip);
+                    ip2Connection.Add(ip,conn);
+                }
             }
             // On a failed connect the new connection stays in the map while null is returned.
             return conn.Connect(port) ? conn : null;
@@ -142,8 +151,10 @@ namespace Pelledor.CSharpCommon
                 // Finds this instance's entry by value, so only the port it registered is freed.
                 portMap.RemoveAt(portMap.IndexOfValue(this));
                 // The async loop notices the flag only after its Select times out, so this can
-                // wait up to about 10 ms per pass; the blocking loop waits for the next accepted
-                // client.
+                // wait up to about 10 ms per pass; the blocking loop's accept returns once its
+                // listener is stopped.
+                if (listener != null)
+                    listener.Stop();
                 listenerThread.Join();
             }
             foreach (var con in ip2Connection.Values)
@@ -151,6 +162,9 @@ namespace Pelledor.CSharpCommon
         }
 
         Thread listenerThread;
+
+        // The blocking loop's listener.
+        TcpListener listener;
 
         bool isListening;
 
@@ -165,7 +179,6 @@ namespace Pelledor.CSharpCommon
 
         private void MultiThreadedListner(object port)
         {
-            TcpListener listener;
             try
             {
                  listener= new TcpListener(IPAddress.Any, (int)port);
@@ -173,7 +186,10 @@ namespace Pelledor.CSharpCommon
             }
             catch (SocketException)
             {
-                // A port already in use ends the thread quietly while IsListening stays true.
+                // A port already in use ends the thread, frees the port's entry and clears
+                // IsListening.
+                portMap.Remove((int)port);
+                IsListening = false;
                 return;
             }
 
@@ -186,13 +202,19 @@ namespace Pelledor.CSharpCommon
                     TCPConnection con;
 
                     //check if the connection already exist.
-                    if (!ip2Connection.TryGetValue(ip, out con))
+                    lock (ip2Connection)
                     {
-                        con = createConnection(ip);
-                        ip2Connection.Add(ip, con);
+                        if (!ip2Connection.TryGetValue(ip, out con))
+                        {
+                            con = createConnection(ip);
+                            ip2Connection.Add(ip, con);
+                        }
                     }
 
-                    //Start Reicieve messages in a separated thread 
+                    //Start Reicieve messages of the accepted socket in a separated thread, once
+                    //the reader of an earlier client from this address has ended
+                    con.stopTcpRecive();
+                    con.SetRecieverSocket(connection.Client);
                     con.startTcpRecive();
 
                 }
@@ -201,7 +223,13 @@ namespace Pelledor.CSharpCommon
                     // Any socket error on accept stops this listener loop for good.
                     break;
                 }
+                catch (InvalidOperationException)
+                {
+                    // StopListen stopped the listener just before the accept.
+                    break;
+                }
             }
+            listener.Stop();
         }
 
         /// <summary>
@@ -221,8 +249,19 @@ namespace Pelledor.CSharpCommon
 
             listen_socket.SetSocketOption(SocketOptionLevel.Socket,
                                           SocketOptionName.ReuseAddress, true);
-            listen_socket.Bind(new IPEndPoint(IPAddress.Any,(int)port));
-            listen_socket.Listen(5);
+            try
+            {
+                listen_socket.Bind(new IPEndPoint(IPAddress.Any,(int)port));
+                listen_socket.Listen(5);
+            }
+            catch (SocketException)
+            {
+                // A port already in use ends the thread as in the blocking loop.
+                listen_socket.Close();
+                portMap.Remove((int)port);
+                IsListening = false;
+                return;
+            }
 
             check_for_read.Add(listen_socket);
 

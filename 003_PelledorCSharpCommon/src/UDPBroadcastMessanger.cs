@@ -87,8 +87,9 @@ namespace Pelledor.CSharpCommon
                 return;
 
             // Ignores completions from an earlier client, such as one still pending on a client
-            // that was closed and replaced. A datagram already waiting completes the receive
-            // before BeginReceive returns, so the client, not currentAynchResult, tells them apart.
+            // that was closed and replaced, and issues no receive for them. A datagram already
+            // waiting completes the receive before BeginReceive returns, so the client, not
+            // currentAynchResult, tells them apart.
             if (res.AsyncState == udpClient)
             {
                 IPEndPoint RemoteIpEndPoint = new IPEndPoint(IPAddress.Any, 0);
@@ -114,7 +115,7 @@ namespace Pelledor.CSharpCommon
                         parserQueue.Enqueue(new ParserParams(receiveBytes, RemoteIpEndPoint.Address.ToString(), parser));
             }
 
-            if (!stopUdpListen)
+            if (!stopUdpListen && res.AsyncState == udpClient)
                 BeginReceive();
         }
 
@@ -174,6 +175,7 @@ namespace Pelledor.CSharpCommon
                 }
                 catch (Exception)
                 {
+                    sock.Close();
                     continue;
 
                 }
@@ -204,6 +206,9 @@ namespace Pelledor.CSharpCommon
         {
             rcvPort = port;
             this.parser = parser;
+            // A receive still running from an earlier call ends with its socket.
+            if (sock != null)
+                sock.Close();
             sock = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
             IPEndPoint remoteendpoint = new IPEndPoint(IPAddress.Broadcast, rcvPort);
             sock.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, 1);
@@ -248,7 +253,7 @@ namespace Pelledor.CSharpCommon
                 byte[] msgrcv = new byte[recn];
                 Array.Copy(rBuf, msgrcv, recn);
                 if (parser != null)
-                    parser.ParseUdpBroadcastMessage(ep.ToString(), msgrcv);
+                    parser.ParseUdpBroadcastMessage(((IPEndPoint)ep).Address.ToString(), msgrcv);
             }
         }
 
@@ -256,6 +261,8 @@ namespace Pelledor.CSharpCommon
         {
             isRunning = false;
             StopListen();
+            if (sock != null)
+                StopReceive();
             // Join can wait up to one Dequeue timeout (1000 ms) before the thread sees isRunning
             // cleared.
             ParseUdpBroadcastMessageThread.Join();
