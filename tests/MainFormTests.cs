@@ -30,6 +30,24 @@ namespace Tests
             return tree.Nodes[0].Nodes[0].Nodes[0];
         }
 
+        /// <summary>
+        /// Adds a front door to the project, drops a found front door unit (mac, ip) onto it and
+        /// shows its buttons.
+        /// </summary>
+        static FrontDoorUnit ShowFrontDoorButtons(MainForm f, string mac, string ip)
+        {
+            TreeView tree = f.Get<TreeView>("compoundTreeView");
+            f.Call("addMainFrontDoor_Click", null, EventArgs.Empty);
+            TreeNode frontDoorNode = tree.Nodes[1];
+            f.Get<ListView>("fdusListView").Items.Clear();
+            f.addFoundBoard(Units.Read<FrontDoorUnit>("<FrontDoorUnit Mac=\"" + mac + "\" IP=\"" + ip + "\">" +
+                "<buttonUnits><ButtonUnit id=\"0\"/></buttonUnits></FrontDoorUnit>"));
+            f.Call("apartmentsTreeView_DragDrop", tree, DragTo(frontDoorNode, f.Get<ListView>("fdusListView").Items[0]));
+            tree.SelectedNode = frontDoorNode.Nodes[0];
+            f.Call("compoundTreeView_NodeMouseDoubleClick", null, null);
+            return (FrontDoorUnit)frontDoorNode.Nodes[0].Tag;
+        }
+
         static DragEventArgs DragTo(TreeNode node, object data)
         {
             return Drag(node.TreeView, node.Bounds, data);
@@ -154,15 +172,7 @@ namespace Tests
             Window.Run(f =>
             {
                 TreeNode apartmentNode = AddApartment(f);
-                TreeView tree = f.Get<TreeView>("compoundTreeView");
-                f.Call("addMainFrontDoor_Click", null, EventArgs.Empty);
-                TreeNode frontDoorNode = tree.Nodes[1];
-                f.Get<ListView>("fdusListView").Items.Clear();
-                f.addFoundBoard(Units.Read<FrontDoorUnit>("<FrontDoorUnit Mac=\"02:00:00:00:03:01\" IP=\"127.0.0.41\">" +
-                    "<buttonUnits><ButtonUnit id=\"0\"/></buttonUnits></FrontDoorUnit>"));
-                f.Call("apartmentsTreeView_DragDrop", tree, DragTo(frontDoorNode, f.Get<ListView>("fdusListView").Items[0]));
-                tree.SelectedNode = frontDoorNode.Nodes[0];
-                f.Call("compoundTreeView_NodeMouseDoubleClick", null, null);
+                FrontDoorUnit fdu = ShowFrontDoorButtons(f, "02:00:00:00:03:01", "127.0.0.41");
                 ListView buttons = f.Get<ListView>("fduButtonsListView");
 
                 DragEventArgs toFirst = Drag(buttons, buttons.Items[0].Bounds, apartmentNode);
@@ -171,7 +181,6 @@ namespace Tests
                 DragEventArgs toSecond = Drag(buttons, buttons.Items[1].Bounds, apartmentNode);
                 f.Call("fduButtonsListView_DragOver", buttons, toSecond);
 
-                FrontDoorUnit fdu = (FrontDoorUnit)frontDoorNode.Nodes[0].Tag;
                 Assert.Equal(DragDropEffects.Copy, toFirst.Effect);
                 Assert.Equal(DragDropEffects.None, toSecond.Effect);
                 Assert.Equal(2, fdu.GetApartmentButton((Apartment)apartmentNode.Tag));
@@ -190,14 +199,7 @@ namespace Tests
                 Floor upper = new Floor();
                 building.addFloor(upper);
                 Apartment[] apartments = { (Apartment)apartmentNode.Tag, building.AddNewApartment(building[0]), building.AddNewApartment(upper), building.AddNewApartment(upper) };
-                f.Call("addMainFrontDoor_Click", null, EventArgs.Empty);
-                TreeNode frontDoorNode = tree.Nodes[1];
-                f.Get<ListView>("fdusListView").Items.Clear();
-                f.addFoundBoard(Units.Read<FrontDoorUnit>("<FrontDoorUnit Mac=\"02:00:00:00:03:02\" IP=\"127.0.0.42\">" +
-                    "<buttonUnits><ButtonUnit id=\"0\"/></buttonUnits></FrontDoorUnit>"));
-                f.Call("apartmentsTreeView_DragDrop", tree, DragTo(frontDoorNode, f.Get<ListView>("fdusListView").Items[0]));
-                tree.SelectedNode = frontDoorNode.Nodes[0];
-                f.Call("compoundTreeView_NodeMouseDoubleClick", null, null);
+                FrontDoorUnit fdu = ShowFrontDoorButtons(f, "02:00:00:00:03:02", "127.0.0.42");
                 ListView buttons = f.Get<ListView>("fduButtonsListView");
 
                 // From the last button the building's apartments would run past the buttons.
@@ -207,7 +209,6 @@ namespace Tests
                 f.Call("fduButtonsListView_DragOver", buttons, toFirst);
                 f.Call("fduButtonsListView_DragDrop", buttons, toFirst);
 
-                FrontDoorUnit fdu = (FrontDoorUnit)frontDoorNode.Nodes[0].Tag;
                 Assert.Equal(DragDropEffects.None, toLast.Effect);
                 Assert.Equal(DragDropEffects.Copy, toFirst.Effect);
                 Assert.Equal(new[] { 2, 3, 4, 5 }, apartments.Select(fdu.GetApartmentButton));

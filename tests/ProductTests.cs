@@ -112,15 +112,18 @@ namespace Tests
                 {
                     ValueFeature feature = new ValueFeature(board);
                     new FeatureRTC("RTC", board);
-                    byte[] data = Encoding.ASCII.GetBytes("0:XML:<product><get><version/><RTC date=\"\"/></get></product>|" +
-                        "0:XML:<product><set><value value=\"x\"/></set></product>|");
+                    new FeatureDB(board, null);
+                    // A frame that is not a product is skipped, and a DB node without a query runs none.
+                    byte[] data = Encoding.ASCII.GetBytes("0:XML:<?xml version=\"1.0\"?><product><set><value value=\"w\"/></set></product>|" +
+                        "0:XML:<product><get><version/><RTC date=\"\"/><DB/></get></product>|0:XML:<product><set><value value=\"x\"/></set></product>|");
                     board.parseTCPMessage(data, data.Length, connection);
 
                     Assert.Equal("x", feature.Value);
+                    Assert.Equal("", connection.RemainMessage);
                     Assert.True(configurator.Pending());
                     using (TcpClient reply = configurator.AcceptTcpClient())
                         Assert.Equal("0:XML:<product><get response=\"1\"><version product=\"CU\" version=\"2.1\" patch=\"\" />" +
-                            "<RTC date=\"" + DateTime.Now.ToString("dd/MM/yyyy") + "\" /></get></product>|", ReadFrame(reply));
+                            "<RTC date=\"" + DateTime.Now.ToString("dd/MM/yyyy") + "\" /><DB /></get></product>|", ReadFrame(reply));
                 }
             }
             finally
@@ -215,34 +218,6 @@ namespace Tests
 
                 StandInBoards.WaitFor(() => datagrams.Received.Count >= sent.Length);
                 Assert.Equal(sent.OrderBy(s => s), datagrams.Received.OrderBy(s => s));
-            }
-        }
-
-        [Fact]
-        public void SkipsAMessageThatIsNotAProductAndAnswersAGetWithNoChildren()
-        {
-            TcpListener configurator = new TcpListener(IPAddress.Loopback, 2018);
-            configurator.Start();
-            TCPConnection connection = new TCPConnection("127.0.0.1");
-            try
-            {
-                using (Board board = new Board(2018))
-                {
-                    ValueFeature feature = new ValueFeature(board);
-                    new FeatureDB(board, null);
-                    byte[] data = Encoding.ASCII.GetBytes("0:XML:<?xml version=\"1.0\"?><product><set><value value=\"x\"/></set></product>|" +
-                        "0:XML:<product><get/></product>|0:XML:<product><set><value value=\"y\"/></set></product>|");
-                    board.parseTCPMessage(data, data.Length, connection);
-
-                    Assert.Equal("y", feature.Value);
-                    Assert.Equal("", connection.RemainMessage);
-                    Assert.True(configurator.Pending());
-                }
-            }
-            finally
-            {
-                connection.Close();
-                configurator.Stop();
             }
         }
     }
