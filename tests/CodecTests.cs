@@ -23,7 +23,8 @@ namespace Tests
         [Fact]
         public void SignatureMadeWithThePrivateKeyIsReadWithThePublicKeyAndATamperedOneRefused()
         {
-            RSACryptoServiceProvider keys = new RSACryptoServiceProvider(2048);
+            // 1536 bits: 192-byte blocks, so 1024-byte cuts would fall inside a block.
+            RSACryptoServiceProvider keys = new RSACryptoServiceProvider(1536);
             CodecDigitalSignature signer = new CodecDigitalSignature { PrivateKey = keys.ToXmlString(true) };
             CodecDigitalSignature reader = new CodecDigitalSignature { PublicKey = keys.ToXmlString(false) };
 
@@ -33,15 +34,6 @@ namespace Tests
 
             signed[1500] ^= 1;
             Assert.Throws<CryptographicException>(() => reader.Decode(signed));
-        }
-
-        [Fact]
-        public void SignatureWithAKeyWhoseBlocksDoNotDivide1024BytesIsRead()
-        {
-            // 1536 bits: 192-byte blocks, so 1024-byte cuts would fall inside a block.
-            RSACryptoServiceProvider keys = new RSACryptoServiceProvider(1536);
-            byte[] signed = new CodecDigitalSignature { PrivateKey = keys.ToXmlString(true) }.Encode(Data);
-            Assert.Equal(Data, new CodecDigitalSignature { PublicKey = keys.ToXmlString(false) }.Decode(signed));
         }
 
         [Fact]
