@@ -348,7 +348,7 @@ namespace Pelledor.DigitalIntercomCSharpLib.ProductDigitalIntercom
                             {
                                 // A start message without caller_type gives a null type, which
                                 // recognizeBoardType maps to UNKNOWN_PLACE.
-                                string boardType = (child.Attributes.GetNamedItem("caller_type") != null) ? child.Attributes.GetNamedItem("caller_type").Value : null;
+                                string boardType = child.Attributes.GetNamedItem("caller_type")?.Value;
                                 // A non-numeric id throws a FormatException from Convert.ToInt32.
                                 int id = Convert.ToInt32(child.Attributes.GetNamedItem("id").Value);
                                 caller.ID = id;
@@ -478,8 +478,7 @@ namespace Pelledor.DigitalIntercomCSharpLib.ProductDigitalIntercom
                             // Only the first five name elements can set a relay name; later ones
                             // are dropped.
                             if (cc.Name == "name" && relayIndex < 5)
-                                u.setRelayName(relayIndex, cc.InnerText);
-                            if (cc.Name == "name") relayIndex++;
+                                u.setRelayName(relayIndex++, cc.InnerText);
                         }
 
                         AddToList(u);
