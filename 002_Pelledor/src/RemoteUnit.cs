@@ -86,7 +86,7 @@ namespace Pelledor
 
         #region Configuration
         
-        public virtual void Reset(ResetLevel_E hardReset)
+        public virtual void Reset(ResetLevel_E level)
         {
         }
 
