@@ -45,7 +45,7 @@ namespace ElteDor.Infrastructure.CSharpProductFeatures
                                         IP = NetworkConfig.Instance.IP, 
                                         Type = BroadcastAlias };
             udpBroadcastMessanger = new UDPBroadcastMessanger();
-            udpBroadcastMessanger.StartListen(1460, (IUdpBroadcastMessageParser)this);
+            udpBroadcastMessanger.StartListen(1460, this);
             SetIPEnabled = false;
         }
 
