@@ -66,7 +66,7 @@ namespace ElteDor.Infrastructure.CSharpProductFeatures
         private  void ParseInsert(XmlNode xmlNode, string command)
         {
            
-            object lastIdInserted = database.ExeInsertCommand(command);
+            database.ExeInsertCommand(command);
 
         }
        
