@@ -233,7 +233,7 @@ namespace Pelledor.CSharpCommon
                         // Each comma-separated part, spaces dropped, becomes one server, in order;
                         // the first is the primary.
                         newDNS["DNSServerSearchOrder"] = DNS.Replace(" ", "").Split(',');
-                        ManagementBaseObject setDNS = obj.InvokeMethod("SetDNSServerSearchOrder", newDNS, null);
+                        obj.InvokeMethod("SetDNSServerSearchOrder", newDNS, null);
                     }
                     catch (Exception)
                     {
@@ -262,12 +262,11 @@ namespace Pelledor.CSharpCommon
                 {
                     try
                     {
-                        ManagementBaseObject setWINS;
                         ManagementBaseObject wins = obj.GetMethodParameters("SetWINSServer");
                         wins.SetPropertyValue("WINSPrimaryServer", priWINS);
                         wins.SetPropertyValue("WINSSecondaryServer", secWINS);
 
-                        setWINS = obj.InvokeMethod("SetWINSServer", wins, null);
+                        obj.InvokeMethod("SetWINSServer", wins, null);
                     }
                     catch (Exception)
                     {

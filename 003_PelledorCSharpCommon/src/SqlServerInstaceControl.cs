@@ -129,11 +129,10 @@ namespace Pelledor.CSharpCommon
         private void comboBoxAuthentication_SelectedIndexChanged(object sender, EventArgs e)
         {
             // caixas de auth
-            bool enabled;
             if (this.comboBoxAuthentication.SelectedIndex == 0)
-                textBoxPassword.Enabled = textBoxUsername.Enabled = enabled = false;
+                textBoxPassword.Enabled = textBoxUsername.Enabled = false;
             else
-                textBoxPassword.Enabled = textBoxUsername.Enabled = enabled = true;
+                textBoxPassword.Enabled = textBoxUsername.Enabled = true;
         }
 
         private void testConnectionButton_Click(object sender, EventArgs e)
