@@ -233,7 +233,7 @@ namespace Pelledor.CSharpCommon
 
             IPEndPoint iep = new IPEndPoint(IPAddress.Broadcast, rcvPort);
 
-            EndPoint ep = (EndPoint)iep;
+            EndPoint ep = iep;
 
             while (flag)
             {
