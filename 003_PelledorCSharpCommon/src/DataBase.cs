@@ -176,8 +176,7 @@ namespace Pelledor.CSharpCommon
                 cmd.CommandText = commandText;
                 cmd.CommandTimeout = 0;
 
-                var res = cmd.ExecuteScalar();
-                return res;
+                return cmd.ExecuteScalar();
             }
             catch (System.Exception exc)
             {

@@ -56,8 +56,7 @@ namespace Pelledor.CSharpCommon.Encryption
 
             // Out-of-range parts such as month 13 throw ArgumentOutOfRangeException, which is
             // still an ArgumentException.
-            DateTime date_time   = new DateTime(date[2], date[1], date[0], hour[0], hour[1], hour[2]);
-            return date_time;
+            return new DateTime(date[2], date[1], date[0], hour[0], hour[1], hour[2]);
         }
     }
 
