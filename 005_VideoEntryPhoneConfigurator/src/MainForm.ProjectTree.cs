@@ -157,11 +157,11 @@ namespace VideoEntryPhoneConfigurator
 				case "Cameras":
 					{
 						Cameras cameras = (Cameras)item;
-						using (List<CameraUnit>.Enumerator enumerator2 = cameras.GetEnumerator())
+						using (List<CameraUnit>.Enumerator enumerator = cameras.GetEnumerator())
 						{
-							while (enumerator2.MoveNext())
+							while (enumerator.MoveNext())
 							{
-								CameraUnit cu = enumerator2.Current;
+								CameraUnit cu = enumerator.Current;
 								this.addTreeViewCameraUnit(cu, treeNode);
 							}
 						}
@@ -171,11 +171,11 @@ namespace VideoEntryPhoneConfigurator
 				case "Relays":
 					{
 						Relays relays = (Relays)item;
-						using (List<RelayUnit>.Enumerator enumerator3 = relays.GetEnumerator())
+						using (List<RelayUnit>.Enumerator enumerator = relays.GetEnumerator())
 						{
-							while (enumerator3.MoveNext())
+							while (enumerator.MoveNext())
 							{
-								RelayUnit reu = enumerator3.Current;
+								RelayUnit reu = enumerator.Current;
 								this.addTreeViewRelayUnit(reu, treeNode);
 							}
 						}
@@ -185,11 +185,11 @@ namespace VideoEntryPhoneConfigurator
 				case "Guard":
 					{
 						this.currentGuard = (Guard)item;
-						using (List<GuardUnit>.Enumerator enumerator4 = this.currentGuard.GetEnumerator())
+						using (List<GuardUnit>.Enumerator enumerator = this.currentGuard.GetEnumerator())
 						{
-							while (enumerator4.MoveNext())
+							while (enumerator.MoveNext())
 							{
-								GuardUnit unit = enumerator4.Current;
+								GuardUnit unit = enumerator.Current;
 								this.addTreeViewGuardUnit(unit, treeNode);
 							}
 						}
@@ -199,12 +199,12 @@ namespace VideoEntryPhoneConfigurator
 				case "Apartment":
 					{
 						Apartment apartment = (Apartment)item;
-						using (List<ApartmentUnit>.Enumerator enumerator5 = apartment.GetEnumerator())
+						using (List<ApartmentUnit>.Enumerator enumerator = apartment.GetEnumerator())
 						{
-							while (enumerator5.MoveNext())
+							while (enumerator.MoveNext())
 							{
-								ApartmentUnit unit2 = enumerator5.Current;
-								this.addTreeViewApartmentUnit(unit2, treeNode);
+								ApartmentUnit apartmentUnit = enumerator.Current;
+								this.addTreeViewApartmentUnit(apartmentUnit, treeNode);
 							}
 						}
 						treeNode.ContextMenuStrip = this.apartmentItemContextMenu;
@@ -213,12 +213,12 @@ namespace VideoEntryPhoneConfigurator
 				case "Floor":
 					{
 						Floor floor = (Floor)item;
-						using (List<Apartment>.Enumerator enumerator6 = floor.GetEnumerator())
+						using (List<Apartment>.Enumerator enumerator = floor.GetEnumerator())
 						{
-							while (enumerator6.MoveNext())
+							while (enumerator.MoveNext())
 							{
-								Apartment item2 = enumerator6.Current;
-								this.addTreeViewItem(item2, treeNode);
+								Apartment apartment = enumerator.Current;
+								this.addTreeViewItem(apartment, treeNode);
 							}
 						}
 						treeNode.ContextMenuStrip = this.apartmentEditContextMenu;
@@ -285,25 +285,25 @@ namespace VideoEntryPhoneConfigurator
 			for (int i = 0; i < apartment.Count; i++)
 			{
 				string text = this.lm[apartment[i].Type];
-				TreeNode treeNode2 = treeNode.Nodes.Add(string.Concat(new object[]
+				TreeNode unitNode = treeNode.Nodes.Add(string.Concat(new object[]
 				{
 					text,
 					i + 1,
 					": ",
 					apartment[i].Mac
 				}));
-				treeNode2.Tag = apartment[i];
-				treeNode2.ContextMenuStrip = this.unitContextMenu;
-				treeNode2.ToolTipText = this.lm["Mac"] + ":" + apartment[i].Mac + " IP:" + apartment[i].IP;
+				unitNode.Tag = apartment[i];
+				unitNode.ContextMenuStrip = this.unitContextMenu;
+				unitNode.ToolTipText = this.lm["Mac"] + ":" + apartment[i].Mac + " IP:" + apartment[i].IP;
 				if (apartment[i].Connected)
 				{
-					treeNode2.SelectedImageIndex = 0;
-					treeNode2.ImageIndex = 0;
+					unitNode.SelectedImageIndex = 0;
+					unitNode.ImageIndex = 0;
 				}
 				else
 				{
-					treeNode2.SelectedImageIndex = 1;
-					treeNode2.ImageIndex = 1;
+					unitNode.SelectedImageIndex = 1;
+					unitNode.ImageIndex = 1;
 				}
 			}
 		}
@@ -314,42 +314,42 @@ namespace VideoEntryPhoneConfigurator
 			treeNode.Nodes.Clear();
 			for (int i = 0; i < guard.Count; i++)
 			{
-				TreeNode treeNode2 = treeNode.Nodes.Add(string.Concat(new object[]
+				TreeNode unitNode = treeNode.Nodes.Add(string.Concat(new object[]
 				{
 					this.lm["GU"],
 					i + 1,
 					": ",
 					guard[i].Mac
 				}));
-				treeNode2.Tag = guard[i];
-				treeNode2.ContextMenuStrip = this.unitContextMenu;
-				treeNode2.ToolTipText = this.lm["Mac"] + ":" + guard[i].Mac + " IP:" + guard[i].IP;
+				unitNode.Tag = guard[i];
+				unitNode.ContextMenuStrip = this.unitContextMenu;
+				unitNode.ToolTipText = this.lm["Mac"] + ":" + guard[i].Mac + " IP:" + guard[i].IP;
 				if (guard[i].Connected)
 				{
-					treeNode2.SelectedImageIndex = 0;
-					treeNode2.ImageIndex = 0;
+					unitNode.SelectedImageIndex = 0;
+					unitNode.ImageIndex = 0;
 				}
 				else
 				{
-					treeNode2.SelectedImageIndex = 1;
-					treeNode2.ImageIndex = 1;
+					unitNode.SelectedImageIndex = 1;
+					unitNode.ImageIndex = 1;
 				}
 			}
 		}
 
 		private void addTreeViewFrontDoorUnit(FrontDoorUnit fdu, TreeNode treeNode)
 		{
-			TreeNode treeNode2 = treeNode.Nodes.Add(this.lm["FDU"] + ": " + fdu.Mac);
-			treeNode2.Tag = fdu;
-			treeNode2.ContextMenuStrip = this.unitContextMenu;
+			TreeNode unitNode = treeNode.Nodes.Add(this.lm["FDU"] + ": " + fdu.Mac);
+			unitNode.Tag = fdu;
+			unitNode.ContextMenuStrip = this.unitContextMenu;
 			if (fdu.Connected)
 			{
-				treeNode2.ImageIndex = 0;
-				treeNode2.SelectedImageIndex = 0;
+				unitNode.ImageIndex = 0;
+				unitNode.SelectedImageIndex = 0;
 				return;
 			}
-			treeNode2.ImageIndex = 1;
-			treeNode2.SelectedImageIndex = 1;
+			unitNode.ImageIndex = 1;
+			unitNode.SelectedImageIndex = 1;
 		}
 
 		private void floorToolStripMenuItem_Click(object sender, EventArgs e)
