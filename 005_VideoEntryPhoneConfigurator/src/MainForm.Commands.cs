@@ -236,7 +236,7 @@ namespace VideoEntryPhoneConfigurator
 
         private void auSetIPButton_Click(object sender, EventArgs e)
         {
-            if (((DigitalIntercomUnit)currentAU).setStaticIp(auIpAddressControl.Text))
+            if (currentAU.setStaticIp(auIpAddressControl.Text))
             {
                 MessageBox.Show(lm["SetIPSuccess"]);
             }
@@ -393,7 +393,7 @@ namespace VideoEntryPhoneConfigurator
 
         private void fduSetIPButton_Click(object sender, EventArgs e)
         {
-            if (((DigitalIntercomUnit)currentFDU).setStaticIp(fduIPAdrsControl.Text))
+            if (currentFDU.setStaticIp(fduIPAdrsControl.Text))
             {
                 MessageBox.Show(lm["SetIPSuccess"]);
             }
@@ -545,7 +545,7 @@ namespace VideoEntryPhoneConfigurator
 
         private void buttonSetGatewayIP_Click(object sender, EventArgs e)
         {
-            (currentAU as MasterChorus).InternetGatewayIP = ((Control)internetGatewayIPControl).Text;
+            (currentAU as MasterChorus).InternetGatewayIP = internetGatewayIPControl.Text;
         }
 
         private void loadPrintPreviewToBrowser()

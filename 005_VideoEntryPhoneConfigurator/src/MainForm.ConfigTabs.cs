@@ -292,7 +292,7 @@ namespace VideoEntryPhoneConfigurator {
             TreeNode draggedNode = (TreeNode)e.Data.GetData(typeof(TreeNode));
             if (draggedNode == null) return;
             addBoardToListView((DigitalIntercomUnit)draggedNode.Tag, (ListView)sender);
-            ((List<ApartmentUnit>)((Apartment)draggedNode.Parent.Tag)).Remove((ApartmentUnit)draggedNode.Tag);
+            ((Apartment)draggedNode.Parent.Tag).Remove((ApartmentUnit)draggedNode.Tag);
             compoundTreeView.Nodes.Remove(draggedNode);
         }
 

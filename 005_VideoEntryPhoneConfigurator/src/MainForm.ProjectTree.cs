@@ -581,7 +581,7 @@ namespace VideoEntryPhoneConfigurator
 
 		private void unitListView_ItemDrag(object sender, ItemDragEventArgs e)
 		{
-			base.DoDragDrop((ListViewItem)e.Item, DragDropEffects.Move);
+			base.DoDragDrop(e.Item, DragDropEffects.Move);
 		}
 
 		private void apartmentsTreeView_DragDrop(object sender, DragEventArgs e)
