@@ -191,7 +191,6 @@ namespace VideoEntryPhoneConfigurator
         private void langugeMenuItem_Clicked(object sender, EventArgs e)
         {
             int lang = 0;
-            int i = 0;
             foreach (ToolStripMenuItem item in languageToolStripMenuItem.DropDownItems)
             {
                 item.Checked = false;
@@ -201,7 +200,6 @@ namespace VideoEntryPhoneConfigurator
                     lang = Convert.ToInt32(item.Tag);
                     item.Checked = true;
                 }
-                i++;
             }
             lm.Language = (Language)lang;
             Properties.Settings.Default["Language"] = (Language)lang;

@@ -71,7 +71,7 @@ namespace VideoEntryPhoneConfigurator {
         public void addFoundBoard(DigitalIntercomUnit unitFound) {
             if (this.InvokeRequired) {
                 UnitFoundDelegate del = new UnitFoundDelegate(addFoundBoard);
-                IAsyncResult result = BeginInvoke(del, unitFound);
+                BeginInvoke(del, unitFound);
 
             } else {
                 ListViewItem lvi = null;
@@ -524,8 +524,7 @@ namespace VideoEntryPhoneConfigurator {
         /// </summary>
         private void unmarkApartments(TreeNode node) {
             if (node == null) {
-                foreach (Object o in compoundTreeView.Nodes) {
-                    TreeNode n = (TreeNode)o;
+                foreach (TreeNode n in compoundTreeView.Nodes) {
                     unmarkApartments(n);
                 }
             } else {
@@ -538,8 +537,7 @@ namespace VideoEntryPhoneConfigurator {
                         n.NodeFont = null;
                     }
                 } else {
-                    foreach (Object o in node.Nodes) {
-                        TreeNode n = (TreeNode)o;
+                    foreach (TreeNode n in node.Nodes) {
                         unmarkApartments(n);
                     }
                 }
@@ -554,8 +552,7 @@ namespace VideoEntryPhoneConfigurator {
         private bool markApartments(TreeNode node) {
             // Passing null marks the whole tree and returns true whatever was found.
             if (node == null) {
-                foreach (Object o in compoundTreeView.Nodes) {
-                    TreeNode n = (TreeNode)o;
+                foreach (TreeNode n in compoundTreeView.Nodes) {
                     markApartments(n);
                 }
                 return true;
@@ -579,8 +576,7 @@ namespace VideoEntryPhoneConfigurator {
                     return c == Color.Blue;
                 } else {
                     bool marked = false;
-                    foreach (Object o in node.Nodes) {
-                        TreeNode n = (TreeNode)o;
+                    foreach (TreeNode n in node.Nodes) {
                         // This uses |= rather than ||, so every child is visited and recoloured
                         // even after one match has been found.
                         marked |= markApartments(n);
