@@ -767,11 +767,11 @@ namespace DigitalIntercomLib.Units
         {
             int connectedUnits = (int)this.connectedUnits;
             // Pruning is skipped when the 0x200 bit is set.
-            if ((connectedUnits & 0x200) == 0)
+            if ((connectedUnits & (int)FduUnits_E.AddressBook) == 0)
             {
                 // With the 0x100 bit clear, the internal buttons (unit 8) are removed; units 0 to
                 // 7 are pruned by their own bits.
-                if ((connectedUnits & 0x100) == 0)
+                if ((connectedUnits & (int)FduUnits_E.InternalButtons) == 0)
                     removeButtonUnit(32/BUTTON_UNIT_KEYS_COUNT);
                 for (int i = 0; i < 32/BUTTON_UNIT_KEYS_COUNT; i++)
                 {

@@ -477,7 +477,7 @@ namespace Pelledor.DigitalIntercomCSharpLib.ProductDigitalIntercom
                         {
                             // Only the first five name elements can set a relay name; later ones
                             // are dropped.
-                            if (cc.Name == "name" && relayIndex < 5)
+                            if (cc.Name == "name" && relayIndex < RelayUnit.NUM_RELAYS)
                                 u.setRelayName(relayIndex++, cc.InnerText);
                         }
 
