@@ -40,12 +40,12 @@ namespace DigitalIntercomLib
             // returns null after a read.
             label = (node.Attributes["Label"] == null) ? "" : node.Attributes["Label"].Value;
 
-            T t1, t2;
+            T t;
 
-            t2 = new T();
+            t = new T();
             // A throwaway instance supplies the runtime type name, which is the element name the
             // children are matched against.
-            Type type = t2.GetType();
+            Type type = t.GetType();
 
             // Only direct children named after the runtime type of T are read; other child
             // elements are ignored.
@@ -53,10 +53,9 @@ namespace DigitalIntercomLib
             foreach (System.Xml.XmlNode child in nodeList)
             {
                 // Each child gets a fresh instance so no two entries in the list share state.
-                t2 = new T();
-                t1 = t2;
-                t1.ReadFromXMLNode(child);
-                this.Add(t1);
+                t = new T();
+                t.ReadFromXMLNode(child);
+                this.Add(t);
             }
         }
 

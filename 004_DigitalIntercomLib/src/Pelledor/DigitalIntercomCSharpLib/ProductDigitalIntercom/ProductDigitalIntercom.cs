@@ -277,9 +277,8 @@ namespace Pelledor.DigitalIntercomCSharpLib.ProductDigitalIntercom
 
                     foreach (XmlAttribute attribute in child.Attributes)
                     {
-                        string atribute = attribute.Name;
                         {
-                            switch (atribute)
+                            switch (attribute.Name)
                             {
                                 case "incoming_call":
                                 case "answer_call":
@@ -350,8 +349,7 @@ namespace Pelledor.DigitalIntercomCSharpLib.ProductDigitalIntercom
                                 // recognizeBoardType maps to UNKNOWN_PLACE.
                                 string boardType = child.Attributes.GetNamedItem("caller_type")?.Value;
                                 // A non-numeric id throws a FormatException from Convert.ToInt32.
-                                int id = Convert.ToInt32(child.Attributes.GetNamedItem("id").Value);
-                                caller.ID = id;
+                                caller.ID = Convert.ToInt32(child.Attributes.GetNamedItem("id").Value);
                                 caller.BoardType = recognizeBoardType(boardType);
 
                                 CallHandler.HandleIncomingCall(caller);
