@@ -67,7 +67,7 @@ namespace DigitalIntercomLib
             {
                 // The element name is the runtime type name, matching what ReadFromXMLNode
                 // selects, so a write followed by a read round-trips.
-                writer.WriteStartElement(this[i].GetType().Name.ToString());
+                writer.WriteStartElement(this[i].GetType().Name);
                 this[i].WriteXml(writer);
                 writer.WriteFullEndElement();
             }

@@ -189,27 +189,27 @@ namespace DigitalIntercomLib
                 for (int i = 0; i < FrontDoors.Count; i++)
                 {
                     // The element name is the runtime type name, which ReadFromXMLNode matches on.
-                    writer.WriteStartElement(FrontDoors[i].GetType().Name.ToString());
+                    writer.WriteStartElement(FrontDoors[i].GetType().Name);
                     FrontDoors[i].WriteXml(writer);
                     writer.WriteFullEndElement();
                 }
                  for (int i = 0; i < Guards.Count; i++)
                 {
-                    writer.WriteStartElement(Guards[i].GetType().Name.ToString());
+                    writer.WriteStartElement(Guards[i].GetType().Name);
                     Guards[i].WriteXml(writer);
                     writer.WriteFullEndElement();
                 }
                 
                 for (int i = 0; i < Cameras.Count; i++)
                 {
-                    writer.WriteStartElement(Cameras[i].GetType().Name.ToString());
+                    writer.WriteStartElement(Cameras[i].GetType().Name);
                     Cameras[i].WriteXml(writer);
                     writer.WriteFullEndElement();
                 }
 
                 for (int i = 0; i < Relays.Count; i++)
                 {
-                    writer.WriteStartElement(Relays[i].GetType().Name.ToString());
+                    writer.WriteStartElement(Relays[i].GetType().Name);
                     Relays[i].WriteXml(writer);
                     writer.WriteFullEndElement();
                 }

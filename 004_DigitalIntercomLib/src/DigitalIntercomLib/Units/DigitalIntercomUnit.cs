@@ -363,7 +363,7 @@ namespace DigitalIntercomLib.Units
         {
             this.progress = progress;
             progress.Max = 90;
-            this.connectionThreadTask = new Thread(new ParameterizedThreadStart(threadFunc));
+            this.connectionThreadTask = new Thread(threadFunc);
             this.connectionThreadTask.Start(list);
         }
 
