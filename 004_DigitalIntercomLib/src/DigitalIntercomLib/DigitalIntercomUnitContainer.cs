@@ -150,14 +150,14 @@ namespace DigitalIntercomLib
             if (!unknownFdus)
                 return;
             IDictionary<string, FrontDoorUnit> tmp = new Dictionary<string, FrontDoorUnit>();
-            FrontDoorUnit tu;
+            FrontDoorUnit fdu;
             foreach (KeyValuePair<string, FrontDoorUnit> kvp in fdus)
             { 
                 // Resolved by MAC name, so a front door unit that is no longer reachable from Root
                 // is dropped.
-                tu = (FrontDoorUnit)Root.GetObjectByName(kvp.Key);
-                if (tu != null)
-                    tmp.Add(tu.Mac, tu);
+                fdu = (FrontDoorUnit)Root.GetObjectByName(kvp.Key);
+                if (fdu != null)
+                    tmp.Add(fdu.Mac, fdu);
             }
             fdus = tmp;
             unknownFdus = false;

@@ -29,38 +29,38 @@ namespace DigitalIntercomLib.Units
 	    public void foundBoard(RemotableIPBoard board)
 	    {		
 		    string type=board.Type;
-            DigitalIntercomUnit duk = null;
+            DigitalIntercomUnit unit = null;
 		    switch (type)
 		    {
 			    case "AU":
-				    duk=new ApartmentUnit(board);
+				    unit=new ApartmentUnit(board);
 				    break;		
                 case "MC":
-                    duk=new MasterChorus(board);
+                    unit=new MasterChorus(board);
                     break;
 			    case "FDU":
-				    duk=new FrontDoorUnit(board);
+				    unit=new FrontDoorUnit(board);
 				    break;		
                 case "CU":
-                    duk=new CameraUnit(board);
+                    unit=new CameraUnit(board);
                     break;
                 case "REU":
-                    duk=new RelayUnit(board);
+                    unit=new RelayUnit(board);
                     break;
                 case "PU":
-                    duk=new PhoneUnit(board);
+                    unit=new PhoneUnit(board);
                     break;
                 case "HFU":
-                    duk=new HandFreeUnit(board);
+                    unit=new HandFreeUnit(board);
                     break;
                 case "GU":
-                    duk=new GuardUnit(board);
+                    unit=new GuardUnit(board);
                     break;
 		    }
 		
 		    // The handler field is read without the lock that the accessors take.
-		    if(duk != null)
-                if (unitFoundHandler != null) unitFoundHandler(duk);		
+		    if(unit != null)
+                if (unitFoundHandler != null) unitFoundHandler(unit);		
 	    }
 
 
