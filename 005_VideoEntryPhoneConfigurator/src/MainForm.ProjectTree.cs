@@ -143,13 +143,9 @@ namespace VideoEntryPhoneConfigurator
 				case "FrontDoor":
 					{
 						FrontDoor frontDoor = (FrontDoor)item;
-						using (List<FrontDoorUnit>.Enumerator enumerator = frontDoor.GetEnumerator())
+						foreach (FrontDoorUnit fdu in frontDoor)
 						{
-							while (enumerator.MoveNext())
-							{
-								FrontDoorUnit fdu = enumerator.Current;
-								this.addTreeViewFrontDoorUnit(fdu, treeNode);
-							}
+							this.addTreeViewFrontDoorUnit(fdu, treeNode);
 						}
 						treeNode.ContextMenuStrip = this.apartmentEditContextMenu;
 						return;
@@ -157,13 +153,9 @@ namespace VideoEntryPhoneConfigurator
 				case "Cameras":
 					{
 						Cameras cameras = (Cameras)item;
-						using (List<CameraUnit>.Enumerator enumerator = cameras.GetEnumerator())
+						foreach (CameraUnit cu in cameras)
 						{
-							while (enumerator.MoveNext())
-							{
-								CameraUnit cu = enumerator.Current;
-								this.addTreeViewCameraUnit(cu, treeNode);
-							}
+							this.addTreeViewCameraUnit(cu, treeNode);
 						}
 						treeNode.ContextMenuStrip = this.apartmentEditContextMenu;
 						return;
@@ -171,13 +163,9 @@ namespace VideoEntryPhoneConfigurator
 				case "Relays":
 					{
 						Relays relays = (Relays)item;
-						using (List<RelayUnit>.Enumerator enumerator = relays.GetEnumerator())
+						foreach (RelayUnit reu in relays)
 						{
-							while (enumerator.MoveNext())
-							{
-								RelayUnit reu = enumerator.Current;
-								this.addTreeViewRelayUnit(reu, treeNode);
-							}
+							this.addTreeViewRelayUnit(reu, treeNode);
 						}
 						treeNode.ContextMenuStrip = this.apartmentEditContextMenu;
 						return;
@@ -185,13 +173,9 @@ namespace VideoEntryPhoneConfigurator
 				case "Guard":
 					{
 						this.currentGuard = (Guard)item;
-						using (List<GuardUnit>.Enumerator enumerator = this.currentGuard.GetEnumerator())
+						foreach (GuardUnit unit in this.currentGuard)
 						{
-							while (enumerator.MoveNext())
-							{
-								GuardUnit unit = enumerator.Current;
-								this.addTreeViewGuardUnit(unit, treeNode);
-							}
+							this.addTreeViewGuardUnit(unit, treeNode);
 						}
 						treeNode.ContextMenuStrip = this.apartmentItemContextMenu;
 						return;
@@ -199,13 +183,9 @@ namespace VideoEntryPhoneConfigurator
 				case "Apartment":
 					{
 						Apartment apartment = (Apartment)item;
-						using (List<ApartmentUnit>.Enumerator enumerator = apartment.GetEnumerator())
+						foreach (ApartmentUnit apartmentUnit in apartment)
 						{
-							while (enumerator.MoveNext())
-							{
-								ApartmentUnit apartmentUnit = enumerator.Current;
-								this.addTreeViewApartmentUnit(apartmentUnit, treeNode);
-							}
+							this.addTreeViewApartmentUnit(apartmentUnit, treeNode);
 						}
 						treeNode.ContextMenuStrip = this.apartmentItemContextMenu;
 						return;
@@ -213,13 +193,9 @@ namespace VideoEntryPhoneConfigurator
 				case "Floor":
 					{
 						Floor floor = (Floor)item;
-						using (List<Apartment>.Enumerator enumerator = floor.GetEnumerator())
+						foreach (Apartment apartment in floor)
 						{
-							while (enumerator.MoveNext())
-							{
-								Apartment apartment = enumerator.Current;
-								this.addTreeViewItem(apartment, treeNode);
-							}
+							this.addTreeViewItem(apartment, treeNode);
 						}
 						treeNode.ContextMenuStrip = this.apartmentEditContextMenu;
 						return;
@@ -285,13 +261,7 @@ namespace VideoEntryPhoneConfigurator
 			for (int i = 0; i < apartment.Count; i++)
 			{
 				string text = this.lm[apartment[i].Type];
-				TreeNode unitNode = treeNode.Nodes.Add(string.Concat(new object[]
-				{
-					text,
-					i + 1,
-					": ",
-					apartment[i].Mac
-				}));
+				TreeNode unitNode = treeNode.Nodes.Add(text + (i + 1) + ": " + apartment[i].Mac);
 				unitNode.Tag = apartment[i];
 				unitNode.ContextMenuStrip = this.unitContextMenu;
 				unitNode.ToolTipText = this.lm["Mac"] + ":" + apartment[i].Mac + " IP:" + apartment[i].IP;
@@ -314,13 +284,7 @@ namespace VideoEntryPhoneConfigurator
 			treeNode.Nodes.Clear();
 			for (int i = 0; i < guard.Count; i++)
 			{
-				TreeNode unitNode = treeNode.Nodes.Add(string.Concat(new object[]
-				{
-					this.lm["GU"],
-					i + 1,
-					": ",
-					guard[i].Mac
-				}));
+				TreeNode unitNode = treeNode.Nodes.Add(this.lm["GU"] + (i + 1) + ": " + guard[i].Mac);
 				unitNode.Tag = guard[i];
 				unitNode.ContextMenuStrip = this.unitContextMenu;
 				unitNode.ToolTipText = this.lm["Mac"] + ":" + guard[i].Mac + " IP:" + guard[i].IP;
