@@ -130,11 +130,11 @@ namespace Pelledor.CSharpCommon
             DbCommand command = dbProviderFactory.CreateCommand();
             for (int i = 0; i < parameters.Length; i = i + 2)
             {
-                DbParameter paramReturnID = dbProviderFactory.CreateParameter();
-                paramReturnID.DbType = (DbType)parameters[i];
-                paramReturnID.ParameterName = "@param" + i / 2;
-                paramReturnID.Value = parameters[i + 1];
-                command.Parameters.Add(paramReturnID);
+                DbParameter parameter = dbProviderFactory.CreateParameter();
+                parameter.DbType = (DbType)parameters[i];
+                parameter.ParameterName = "@param" + i / 2;
+                parameter.Value = parameters[i + 1];
+                command.Parameters.Add(parameter);
             }
             command.Connection = cn;
             // A timeout of 0 waits without limit.

@@ -46,7 +46,7 @@ namespace Pelledor.CSharpCommon
         private IAsyncResult currentAynchResult;
         private Socket sock;
         private int rcvPort;
-        private bool flag;
+        private bool receiving;
 
         public UDPBroadcastMessanger()
         {
@@ -213,7 +213,7 @@ namespace Pelledor.CSharpCommon
             IPEndPoint remoteendpoint = new IPEndPoint(IPAddress.Broadcast, rcvPort);
             sock.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, 1);
             sock.SendTo(data, remoteendpoint);
-            flag = true;
+            receiving = true;
 
             Thread thr = new Thread(new ThreadStart(receiveThreadFunc));
             thr.Start();
@@ -222,7 +222,7 @@ namespace Pelledor.CSharpCommon
         public void StopReceive()
         {
             sock.Close();
-            flag = false;
+            receiving = false;
         }
 
         private void receiveThreadFunc()
@@ -235,7 +235,7 @@ namespace Pelledor.CSharpCommon
 
             EndPoint ep = iep;
 
-            while (flag)
+            while (receiving)
             {
                 int recn;
 
